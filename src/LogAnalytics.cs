@@ -190,7 +190,7 @@ namespace WaveAnalytics
                 
                 if (serData.Count > 0)
                 {
-                    String tempFile = outputDirectory + "\\DATA-DIODE-SER-SUMMARY-FILE.CSV";
+                    String tempFile = outputDirectory + "/DATA-DIODE-SER-SUMMARY-FILE.CSV";
                     if (File.Exists(tempFile))
                     {
                         foreach(SERInfo info in serData)
@@ -541,7 +541,7 @@ namespace WaveAnalytics
 
                 if (isDaily)
                 {
-                    String settingFile = outputDirectory + "\\DATA-DIODE-SEL-COMMISH-SETTINGS.CSV";
+                    String settingFile = outputDirectory + "/DATA-DIODE-SEL-COMMISH-SETTINGS.CSV";
                     if (File.Exists(settingFile))
                     {
                         tempComm.OutputCommishSettings(false, settingFile, selCommishSettings);
@@ -551,7 +551,7 @@ namespace WaveAnalytics
                         tempComm.OutputCommishSettings(true, settingFile, selCommishSettings);
                     }
 
-                    String settingCCtSettings = outputDirectory + "\\DATA-DIODE-SEL-CCTN-COMMISH-SETTINGS.CSV";
+                    String settingCCtSettings = outputDirectory + "/DATA-DIODE-SEL-CCTN-COMMISH-SETTINGS.CSV";
                     if (File.Exists(settingCCtSettings))
                     {
                         tempComm.OutputCommishNoIPSettings(false, settingCCtSettings, selCommishSettings);
@@ -564,7 +564,7 @@ namespace WaveAnalytics
 
                 if (tempComm.isUsed_BRK)
                 {
-                    String statsFile = outputDirectory + "\\DATA-DIODE-SEL-BREAKER-STATS-FILE.CSV";
+                    String statsFile = outputDirectory + "/DATA-DIODE-SEL-BREAKER-STATS-FILE.CSV";
                     if (File.Exists(statsFile))
                     {
                         tempComm.OutputBreakerStats(false, statsFile, selBreakerStats);
@@ -577,7 +577,7 @@ namespace WaveAnalytics
 
                 if (tempComm.isUsed_PRT)
                 {
-                    String physicalPortsFile = outputDirectory + "\\DATA-DIODE-SEL-PHYSICAL-PORTS-FILE.CSV";
+                    String physicalPortsFile = outputDirectory + "/DATA-DIODE-SEL-PHYSICAL-PORTS-FILE.CSV";
                     if (File.Exists(physicalPortsFile))
                     {
                         tempComm.OutputSELPortSettings(false, physicalPortsFile, selPortSettings);
@@ -590,7 +590,7 @@ namespace WaveAnalytics
 
                 if (tempComm.isUsed_SET)
                 {
-                    String settingsFile = outputDirectory + "\\DATA-DIODE-SEL-SETTINGS-FILE.CSV";
+                    String settingsFile = outputDirectory + "/DATA-DIODE-SEL-SETTINGS-FILE.CSV";
                     if (File.Exists(settingsFile))
                     {
                         tempComm.OutputGeneralSettings(false, settingsFile, selSettings);
@@ -603,7 +603,7 @@ namespace WaveAnalytics
                 
                 if (tempComm.isUsed_SET)
                 {
-                    String selTempReading = outputDirectory + "\\DATA-DIODE-TEMP-READINGS.CSV";
+                    String selTempReading = outputDirectory + "/DATA-DIODE-TEMP-READINGS.CSV";
                     if (File.Exists(selTempReading))
                     {
                         tempComm.OutputTemps(false, selTempReading, selTemps);
@@ -616,7 +616,7 @@ namespace WaveAnalytics
 
                 if (tempComm.isUsed_TAR)
                 {
-                    String selTargetsFile = outputDirectory + "\\DATA-DIODE-SEL-TARGETS-FILE.CSV";
+                    String selTargetsFile = outputDirectory + "/DATA-DIODE-SEL-TARGETS-FILE.CSV";
                     if (File.Exists(selTargetsFile))
                     {
                         tempComm.OutputTargets(false, selTargetsFile, selTargets);
@@ -629,7 +629,7 @@ namespace WaveAnalytics
 
                 if (tempComm.isUsed_FMM)
                 {
-                    String feederMinMaxFile = outputDirectory + "\\DATA-DIODE-FEEDER-PHASE-MAX-MIN.CSV";
+                    String feederMinMaxFile = outputDirectory + "/DATA-DIODE-FEEDER-PHASE-MAX-MIN.CSV";
                     if (File.Exists(feederMinMaxFile))
                     {
                         tempComm.FeederMaxMetering_ToString(feederMinMaxFile, false, selMinMax);
@@ -809,7 +809,7 @@ namespace WaveAnalytics
 
             if (tempABBData.GetSettingsCount() > 0)
             {
-                String settingFile = outputDirectory + "\\DATA-DIODE-ABB-COMMISSIONING-SETTINGS.CSV";
+                String settingFile = outputDirectory + "/DATA-DIODE-ABB-COMMISSIONING-SETTINGS.CSV";
                 if (File.Exists(settingFile))
                 {
                     tempABBData.OutputSettings(settingFile, false, abbCommishSettings);
@@ -821,7 +821,7 @@ namespace WaveAnalytics
             }
             if (tempABBData.GetLEDCount() > 0)
             {
-                String ledFile = outputDirectory + "\\DATA-DIODE-ABB-LED-STATUS.CSV";
+                String ledFile = outputDirectory + "/DATA-DIODE-ABB-LED-STATUS.CSV";
                 if (File.Exists(ledFile))
                 {
                     tempABBData.OutputLEDStatus(ledFile, false, abbLEDStatus);
@@ -833,7 +833,7 @@ namespace WaveAnalytics
             }
             if (tempABBData.GetChannelStatusCount() > 0)
             {
-                String channelFile = outputDirectory + "\\DATA-DIODE-ABB-CHANNEL-STATUS.CSV";
+                String channelFile = outputDirectory + "/DATA-DIODE-ABB-CHANNEL-STATUS.CSV";
                 if (File.Exists(channelFile))
                 {
                     tempABBData.OutputChannelStatus(channelFile, false, abbChannelStatus);
@@ -845,7 +845,7 @@ namespace WaveAnalytics
             }
             if (tempABBData.GetBreakerStatusCount() > 0)
             {
-                String breakerFile = outputDirectory + "\\DATA-DIODE-ABB-BREAKER-AND-SWITCH-STATUS.CSV";
+                String breakerFile = outputDirectory + "/DATA-DIODE-ABB-BREAKER-AND-SWITCH-STATUS.CSV";
                 if (File.Exists(breakerFile))
                 {
                     tempABBData.OutputBreakerSwitchStatus(breakerFile, false, abbBreakerStatus);
@@ -869,7 +869,7 @@ namespace WaveAnalytics
 
             if (tempMiCOMData.DetermineCommissioningTable())
             {
-                String settingFile = outputDirectory + "\\DATA-DIODE-MICOM-COMMISSIONING-SETTINGS.CSV";
+                String settingFile = outputDirectory + "/DATA-DIODE-MICOM-COMMISSIONING-SETTINGS.CSV";
                 if (File.Exists(settingFile))
                 {
                     tempMiCOMData.GetCommissioningSettings(settingFile, false, micomCommishSettings);
@@ -881,7 +881,7 @@ namespace WaveAnalytics
             }
             if (tempMiCOMData.DetermineLEDTable())
             {
-                String ledFile = outputDirectory + "\\DATA-DIODE-MICOM-LED-STATUS.CSV";
+                String ledFile = outputDirectory + "/DATA-DIODE-MICOM-LED-STATUS.CSV";
                 if (File.Exists(ledFile))
                 {
                     tempMiCOMData.GetLEDSettings(ledFile, false, micomLEDStatus);
@@ -893,7 +893,7 @@ namespace WaveAnalytics
             }
             if (tempMiCOMData.DetermineAlarmTable())
             {
-                String alarmFile = outputDirectory + "\\DATA-DIODE-MICOM-ALARM-STATUS.CSV";
+                String alarmFile = outputDirectory + "/DATA-DIODE-MICOM-ALARM-STATUS.CSV";
                 if (File.Exists(alarmFile))
                 {
                     tempMiCOMData.GetAlarmSettings(alarmFile, false, micomAlarmStatus);
@@ -905,7 +905,7 @@ namespace WaveAnalytics
             }
             if (tempMiCOMData.DetermineCircuitBreakerTable())
             {
-                String breakerFile = outputDirectory + "\\DATA-DIODE-MICOM-BREAKER-STATUS.CSV";
+                String breakerFile = outputDirectory + "/DATA-DIODE-MICOM-BREAKER-STATUS.CSV";
                 if (File.Exists(breakerFile))
                 {
                     tempMiCOMData.GetCircuitBreakerSettings(breakerFile, false, micomBreakerStatus);
@@ -930,7 +930,7 @@ namespace WaveAnalytics
 
             if (tempHDR.GetGeneralSettingsCount() > 0)
             {
-                String settingFile = outputDirectory + "\\DATA-DIODE-ABB-GENERAL-SETTINGS.CSV";
+                String settingFile = outputDirectory + "/DATA-DIODE-ABB-GENERAL-SETTINGS.CSV";
                 if (File.Exists(settingFile))
                 {
                     tempHDR.OutputGeneralSettings(settingFile, false, abbSettings);
@@ -942,7 +942,7 @@ namespace WaveAnalytics
             }
             if (tempHDR.GetChannelSettingsCount() > 0)
             {
-                String channelFile = outputDirectory + "\\DATA-DIODE-ABB-CHANNEL-SETTINGS.CSV";
+                String channelFile = outputDirectory + "/DATA-DIODE-ABB-CHANNEL-SETTINGS.CSV";
                 if (File.Exists(channelFile))
                 {
                     tempHDR.OutputChannelSettings(channelFile, false, abbChannelSettings);
@@ -954,7 +954,7 @@ namespace WaveAnalytics
             }
             if (tempHDR.GetEventSettingsCount() > 0)
             {
-                String eventFile = outputDirectory + "\\DATA-DIODE-ABB-EVENT-SETTINGS.CSV";
+                String eventFile = outputDirectory + "/DATA-DIODE-ABB-EVENT-SETTINGS.CSV";
                 if (File.Exists(eventFile))
                 {
                     tempHDR.OutputEvents(eventFile, false, abbEvents);
@@ -977,7 +977,7 @@ namespace WaveAnalytics
 
             if (tempSNMPData.GetGenericSettingsCount() > 0)
             {
-                String settingFile = outputDirectory + "\\DATA-DIODE-SNMP-GENERAL-SETTINGS.CSV";
+                String settingFile = outputDirectory + "/DATA-DIODE-SNMP-GENERAL-SETTINGS.CSV";
                 if (File.Exists(settingFile))
                 {
                     tempSNMPData.OutputGeneralSettings(settingFile, false, snmpGeneralSettings);
@@ -989,7 +989,7 @@ namespace WaveAnalytics
             }
             if (tempSNMPData.GetPortSettingsCount() > 0)
             {
-                String channelFile = outputDirectory + "\\DATA-DIODE-SNMP-PORT-SETTINGS.CSV";
+                String channelFile = outputDirectory + "/DATA-DIODE-SNMP-PORT-SETTINGS.CSV";
                 if (File.Exists(channelFile))
                 {
                     tempSNMPData.OutputPortSettings(channelFile, false, snmpPortSettings);
@@ -1033,7 +1033,7 @@ namespace WaveAnalytics
 
         private void EvaluateLogFile(String file)
         {
-            String fullFileName = file.Substring(file.LastIndexOf('\\') + 1);
+            String fullFileName = Path.GetFileName(file);
             String fileNameNoExtension = fullFileName.Substring(0, fullFileName.LastIndexOf('.'));
             if (IsCOMNAME(fileNameNoExtension))
             {
@@ -1117,7 +1117,7 @@ namespace WaveAnalytics
 
         private void EvaluateEventFile(String file)
         {
-            String fullFileName = file.Substring(file.LastIndexOf('\\') + 1);
+            String fullFileName = Path.GetFileName(file);
             String fileNameNoExtension = fullFileName.Substring(0, fullFileName.LastIndexOf('.'));
             if (IsCOMNAME(fileNameNoExtension))
             {
@@ -1149,7 +1149,7 @@ namespace WaveAnalytics
 
         public void RunAnalytics()
         {
-            if (File.Exists(Directory.GetCurrentDirectory() + "\\WA_SQL_Settings.INI"))
+            if (File.Exists(Directory.GetCurrentDirectory() + "/WA_SQL_Settings.INI"))
             {
                 try
                 {
@@ -1190,7 +1190,7 @@ namespace WaveAnalytics
 
 
             //need to see if a memory file exists, this dictionary keeps the last time read per device when parsing .dig files
-            String memoryFile = outputDirectory + "\\WA_Memory.txt";
+            String memoryFile = outputDirectory + "/WA_Memory.txt";
             if (File.Exists(memoryFile))
             {
                 foreach (String str in File.ReadAllLines(memoryFile))
@@ -1200,28 +1200,28 @@ namespace WaveAnalytics
                 }
             }
 
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-SER-SUMMARY-FILE.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-SEL-COMMISH-SETTINGS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-SEL-CCTN-COMMISH-SETTINGS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-SEL-PHYSICAL-PORTS-FILE.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-SEL-BREAKER-STATS-FILE.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-SEL-SETTINGS-FILE.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-SEL-TARGETS-FILE.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-FEEDER-PHASE-MAX-MIN.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-TEMP-READINGS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-ABB-COMMISSIONING-SETTINGS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-ABB-LED-STATUS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-ABB-CHANNEL-STATUS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-ABB-BREAKER-AND-SWITCH-STATUS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-ABB-GENERAL-SETTINGS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-ABB-CHANNEL-SETTINGS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-ABB-EVENT-SETTINGS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-SNMP-GENERAL-SETTINGS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-SNMP-PORT-SETTINGS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-MICOM-COMMISSIONING-SETTINGS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-MICOM-LED-STATUS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-MICOM-ALARM-STATUS.CSV");
-            DeleteLeftOverFiles(outputDirectory + "\\DATA-DIODE-MICOM-BREAKER-STATUS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-SER-SUMMARY-FILE.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-SEL-COMMISH-SETTINGS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-SEL-CCTN-COMMISH-SETTINGS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-SEL-PHYSICAL-PORTS-FILE.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-SEL-BREAKER-STATS-FILE.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-SEL-SETTINGS-FILE.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-SEL-TARGETS-FILE.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-FEEDER-PHASE-MAX-MIN.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-TEMP-READINGS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-ABB-COMMISSIONING-SETTINGS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-ABB-LED-STATUS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-ABB-CHANNEL-STATUS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-ABB-BREAKER-AND-SWITCH-STATUS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-ABB-GENERAL-SETTINGS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-ABB-CHANNEL-SETTINGS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-ABB-EVENT-SETTINGS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-SNMP-GENERAL-SETTINGS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-SNMP-PORT-SETTINGS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-MICOM-COMMISSIONING-SETTINGS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-MICOM-LED-STATUS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-MICOM-ALARM-STATUS.CSV");
+            DeleteLeftOverFiles(outputDirectory + "/DATA-DIODE-MICOM-BREAKER-STATUS.CSV");
 
             try
             {
@@ -1267,7 +1267,7 @@ namespace WaveAnalytics
                         headingHealth += ",CONNECTION_STATUS";
                         headingHealth += ",CONNECTION_PASS_FAIL";
 
-                        String filenameHealth = outputDirectory + "\\DATA-DIODE-HEALTH-FILE.CSV";
+                        String filenameHealth = outputDirectory + "/DATA-DIODE-HEALTH-FILE.CSV";
                         if (File.Exists(filenameHealth))
                         {
                             File.Delete(filenameHealth);
@@ -1384,7 +1384,7 @@ namespace WaveAnalytics
                         heading_COM87L += ",Stats_Channel2_Lost_Packet_Count_40s";
                         heading_COM87L += ",Stats_Channel1_Lost_Packet_Count_24hr";
                         heading_COM87L += ",Stats_Channel2_Lost_Packet_Count_24hr";
-                        String filenameCom87L = outputDirectory + "\\DATA-DIODE-COM87L-FILE.CSV";
+                        String filenameCom87L = outputDirectory + "/DATA-DIODE-COM87L-FILE.CSV";
                         TextWriter productFile_COM87L = null;
                         if (isUsed_COM87L)
                         {
@@ -1483,7 +1483,7 @@ namespace WaveAnalytics
                         filenameLines += ",3V0Mag";
                         filenameLines += ",3V0PH";
                         filenameLines += ",Freq";
-                        String filenameLineSummary = outputDirectory + "\\DATA-DIODE-SEL-METERING-FILE.CSV";
+                        String filenameLineSummary = outputDirectory + "/DATA-DIODE-SEL-METERING-FILE.CSV";
                         TextWriter productFile_LINES = null;
                         if (isUsed_METER)
                         {
@@ -1506,7 +1506,7 @@ namespace WaveAnalytics
                         headingBreakerDif += ",PHASE_ANGLE";
                         headingBreakerDif += ",UNIT";
                         headingBreakerDif += ",STATUS";
-                        String filenameBreakerDif = outputDirectory + "\\DATA-DIODE-SEL-BUS-DIFFERENTIAL-METERING-FILE.CSV";
+                        String filenameBreakerDif = outputDirectory + "/DATA-DIODE-SEL-BUS-DIFFERENTIAL-METERING-FILE.CSV";
                         TextWriter productFile_BMT = null;
                         if (isUsed_BMT)
                         {
@@ -1529,7 +1529,7 @@ namespace WaveAnalytics
                         headingBreakerDifMet += ",ZONE";
                         headingBreakerDifMet += ",OPERATE_CURRENTS";
                         headingBreakerDifMet += ",RESTRAINT CURRENTS";
-                        String filenameBreakerDifMet = outputDirectory + "\\DATA-DIODE-SEL-BUS-DIFFERENTIAL-METDIF-FILE.CSV";
+                        String filenameBreakerDifMet = outputDirectory + "/DATA-DIODE-SEL-BUS-DIFFERENTIAL-METDIF-FILE.CSV";
                         TextWriter productFile_BMD = null;
                         if (isUsed_BMD)
                         {
@@ -1561,7 +1561,7 @@ namespace WaveAnalytics
                         heading_PhaseToPhase += ",VB_VC_Status";
                         heading_PhaseToPhase += ",VC_VA_Percentage";
                         heading_PhaseToPhase += ",VC_VA_Status";
-                        String filenamePhaseToPhase = outputDirectory + "\\DATA-DIODE-SEL-FEEDER-PHASE-TO-PHASE-FILE.CSV";
+                        String filenamePhaseToPhase = outputDirectory + "/DATA-DIODE-SEL-FEEDER-PHASE-TO-PHASE-FILE.CSV";
                         TextWriter productFile_PhaseToPhase = null;
                         if (isUsed_METER)
                         {
@@ -1669,7 +1669,7 @@ namespace WaveAnalytics
                         heading_Transformer += ",3V0PH_Secondary";
                         heading_Transformer += ",FREQ_Secondary";
                         heading_Transformer += ",FREQ";
-                        String filenameTransformer = outputDirectory + "\\DATA-DIODE-SEL-TRANSFORMER-METERING-FILE.CSV";
+                        String filenameTransformer = outputDirectory + "/DATA-DIODE-SEL-TRANSFORMER-METERING-FILE.CSV";
                         TextWriter productFile_Transformer = null;
                         if (isUsed_TRANS)
                         {
@@ -1711,7 +1711,7 @@ namespace WaveAnalytics
                         heading_TransformerP2P += ",VB_VC_Status_Secondary";
                         heading_TransformerP2P += ",VC_VA_Percentage_Secondary";
                         heading_TransformerP2P += ",VC_VA_Status_Secondary";
-                        String filenameTransformerP2P = outputDirectory + "\\DATA-DIODE-SEL-TRANSFORMER-PHASE-TO-PHASE.CSV";
+                        String filenameTransformerP2P = outputDirectory + "/DATA-DIODE-SEL-TRANSFORMER-PHASE-TO-PHASE.CSV";
                         TextWriter productFile_TransformerP2P = null;
                         if (isUsed_TRANS)
                         {
@@ -1795,7 +1795,7 @@ namespace WaveAnalytics
                         heading_Fault += ",DIFF_FAULT_IQ_PH";
                         heading_Fault += ",DIFF_FAULT_IN_MAG";
                         heading_Fault += ",DIFF_FAULT_IN_PH";
-                        String filenameFault = outputDirectory + "\\DATA-DIODE-FAULT-SUMMARY-FILE.CSV";
+                        String filenameFault = outputDirectory + "/DATA-DIODE-FAULT-SUMMARY-FILE.CSV";
                         TextWriter productFile_Fault = null;
                         if (isUsed_FAULTSUM)
                         {
@@ -1812,7 +1812,7 @@ namespace WaveAnalytics
                         counterHeading += ",Station_Name";
                         counterHeading += ",Device_Name";
                         counterHeading += ",Files_Read";
-                        String filenameCounter = outputDirectory + "\\DATA-DIODE-FILE-COUNTS.CSV";
+                        String filenameCounter = outputDirectory + "/DATA-DIODE-FILE-COUNTS.CSV";
                         TextWriter productFile_Counters = null;
                         if (File.Exists(filenameCounter))
                         {
@@ -1835,7 +1835,7 @@ namespace WaveAnalytics
                         batteryMonitorHeading += ",VDCPO2";
                         batteryMonitorHeading += ",VDCNE2";
                         batteryMonitorHeading += ",VAC2";
-                        String batteryMonitorFilename = outputDirectory + "\\DATA-DIODE-BATTERY-VOLTAGE-REPORT.CSV";
+                        String batteryMonitorFilename = outputDirectory + "/DATA-DIODE-BATTERY-VOLTAGE-REPORT.CSV";
                         TextWriter productFile_BMON = null;
                         if (isUsed_BVM)
                         {
@@ -1986,7 +1986,7 @@ namespace WaveAnalytics
                         heading += ",ELEMENT";
                         heading += ",STATE";
                         heading += ",FILENAME";
-                        String productFilename = outputDirectory + "\\DATA-DIODE-SER-FILE.CSV";
+                        String productFilename = outputDirectory + "/DATA-DIODE-SER-FILE.CSV";
                         if (File.Exists(productFilename))
                         {
                             File.Delete(productFilename);
@@ -2061,7 +2061,7 @@ namespace WaveAnalytics
                         headingGE += ",mvaC";
                         headingGE += ",mva3P";
                         headingGE += ",Freq";
-                        String productFilenameGE = outputDirectory + "\\DATA-DIODE-GE-METERING-FILE.CSV";
+                        String productFilenameGE = outputDirectory + "/DATA-DIODE-GE-METERING-FILE.CSV";
                         if (File.Exists(productFilenameGE))
                         {
                             File.Delete(productFilenameGE);
@@ -2168,7 +2168,7 @@ namespace WaveAnalytics
                         headingABBMeter += ",V1_MAG";
                         headingABBMeter += ",V2_MAG";
                         headingABBMeter += ",3V0_MAG";
-                        String headingABBMeterFile = outputDirectory + "\\DATA-DIODE-ABB-METERING-FILE.CSV";
+                        String headingABBMeterFile = outputDirectory + "/DATA-DIODE-ABB-METERING-FILE.CSV";
                         TextWriter productFileABBMeter = null;
                         if (isUsed_PHASEMETER)
                         {
@@ -2193,7 +2193,7 @@ namespace WaveAnalytics
                         headingABBPowerSystem += ",3P_ReactivePower";
                         headingABBPowerSystem += ",3P_ApparentPower";
                         headingABBPowerSystem += ",Frequency";
-                        String headingABBPowerSystemFile = outputDirectory + "\\DATA-DIODE-ABB-POWER-SYSTEM-MEASUREMENTS-FILE.CSV";
+                        String headingABBPowerSystemFile = outputDirectory + "/DATA-DIODE-ABB-POWER-SYSTEM-MEASUREMENTS-FILE.CSV";
                         TextWriter productFileABBPowerSystem = null;
                         if (isUsed_POWERSYS)
                         {
@@ -2228,7 +2228,7 @@ namespace WaveAnalytics
                         heading_FaultSummary += ",VC_PH";
                         heading_FaultSummary += ",VN_MAG";
                         heading_FaultSummary += ",VN_PH";
-                        String filename_FaultSummary = outputDirectory + "\\DATA-DIODE-ABB-FAULT-SUMMARY-FILE.CSV";
+                        String filename_FaultSummary = outputDirectory + "/DATA-DIODE-ABB-FAULT-SUMMARY-FILE.CSV";
                         TextWriter productFile_FaultSummary = null;
                         if (isUsed_FAULTSUM)
                         {
@@ -2255,7 +2255,7 @@ namespace WaveAnalytics
                         heading_FaultLocation += ",SINGLE_MULTI_TLINE_FAULT_MAG";
                         heading_FaultLocation += ",SINGLE_MULTI_TLINE_FAULT_PH";
                         heading_FaultLocation += ",THRU_FAULTS_DETECTED";
-                        String filename_FaultLocation = outputDirectory + "\\DATA-DIODE-ABB-LAST-FAULT-LOCATION-FILE.CSV";
+                        String filename_FaultLocation = outputDirectory + "/DATA-DIODE-ABB-LAST-FAULT-LOCATION-FILE.CSV";
                         TextWriter productFile_FaultLocation = null;
                         if (isUsed_FAULTLOCATION)
                         {
@@ -2290,7 +2290,7 @@ namespace WaveAnalytics
                         heading_Transform += ",ACTUAL_AGING_RATE";
                         heading_Transform += ",REMAINING_AGE";
                         heading_Transform += ",PERCENT_LOSS_OF_LIFE";
-                        String filenameTransform = outputDirectory + "\\DATA-DIODE-ABB-TRANSFORMER-MONITORING-FILE.CSV";
+                        String filenameTransform = outputDirectory + "/DATA-DIODE-ABB-TRANSFORMER-MONITORING-FILE.CSV";
                         TextWriter productFile_Transform = null;
                         if (isUsed_TRANS)
                         {
@@ -2312,7 +2312,7 @@ namespace WaveAnalytics
                         heading_MediumSupervision += ",GAS_TEMP";
                         heading_MediumSupervision += ",LIQUID_PRESSURE_LEVEL";
                         heading_MediumSupervision += ",LIQUID_TEMP";
-                        String filenameMediumSupervision = outputDirectory + "\\DATA-DIODE-ABB-MEDIUM-SUPERVISION-FILE.CSV";
+                        String filenameMediumSupervision = outputDirectory + "/DATA-DIODE-ABB-MEDIUM-SUPERVISION-FILE.CSV";
                         TextWriter productFile_MediumSupervision = null;
                         if (isUsed_MEDIUM)
                         {
@@ -2335,7 +2335,7 @@ namespace WaveAnalytics
                         heading_Energy += ",REAL_ENERGY_DEMAND";
                         heading_Energy += ",REACTIVE_ENERGY_SUPPLY";
                         heading_Energy += ",REAL_ENERGY_SUPPLY";
-                        String filenameEnergy = outputDirectory + "\\DATA-DIODE-ABB-ENERGY-SUPPLY-DEMAND-FILE.CSV";
+                        String filenameEnergy = outputDirectory + "/DATA-DIODE-ABB-ENERGY-SUPPLY-DEMAND-FILE.CSV";
                         TextWriter productFile_Energy = null;
                         if (isUsed_ENERGY)
                         {
@@ -2369,7 +2369,7 @@ namespace WaveAnalytics
                         heading_CurrentHarmonics += ",TOTAL_HARMONIC_DISTORTION_IB";
                         heading_CurrentHarmonics += ",TOTAL_HARMONIC_DISTORTION_IC";
                         heading_CurrentHarmonics += ",TOTAL_HARMONIC_DISTORTION_IN";
-                        String filenameCurrentHarmonics = outputDirectory + "\\DATA-DIODE-ABB-CURRENT-HARMONICS-FILE.CSV";
+                        String filenameCurrentHarmonics = outputDirectory + "/DATA-DIODE-ABB-CURRENT-HARMONICS-FILE.CSV";
                         TextWriter productFile_CurrentHarmonics = null;
                         if (isUsed_CURHARMONICS)
                         {
@@ -2408,7 +2408,7 @@ namespace WaveAnalytics
                         heading_VoltageHarmonics += ",TOTAL_HARMONIC_DISTORTION_VAB";
                         heading_VoltageHarmonics += ",TOTAL_HARMONIC_DISTORTION_VBC";
                         heading_VoltageHarmonics += ",TOTAL_HARMONIC_DISTORTION_VCA";
-                        String filenameVoltageHarmonics = outputDirectory + "\\DATA-DIODE-ABB-VOLTAGE-HARMONICS-FILE.CSV";
+                        String filenameVoltageHarmonics = outputDirectory + "/DATA-DIODE-ABB-VOLTAGE-HARMONICS-FILE.CSV";
                         TextWriter productFile_VoltageHarmonics = null;
                         if (isUsed_VOLHARMONICS)
                         {
@@ -2553,7 +2553,7 @@ namespace WaveAnalytics
                     headingSyslog += ",ALARM_SEVERITY";
                     headingSyslog += ",ALARM_FACILITY";
                     headingSyslog += ",ALARM_MESSAGE";
-                    String headingSysLogFile = outputDirectory + "\\DATA-DIODE-SYSLOG-ALARM-REPORT.CSV";
+                    String headingSysLogFile = outputDirectory + "/DATA-DIODE-SYSLOG-ALARM-REPORT.CSV";
                     if (File.Exists(headingSysLogFile))
                     {
                         File.Delete(headingSysLogFile);
@@ -2628,7 +2628,7 @@ namespace WaveAnalytics
                     headingPhaseMEasurements += ",IB_RMS";
                     headingPhaseMEasurements += ",IC_RMS";
                     headingPhaseMEasurements += ",FREQUENCY";
-                    String filenamePhaseMEasurements = outputDirectory + "\\DATA-DIODE-MICOM-PHASE-MEASUREMENTS-FILE.CSV";
+                    String filenamePhaseMEasurements = outputDirectory + "/DATA-DIODE-MICOM-PHASE-MEASUREMENTS-FILE.CSV";
                     TextWriter productFilePhaseMeasurements = null;
                     if (isUsed_PHASEMEAS)
                     {
@@ -2665,7 +2665,7 @@ namespace WaveAnalytics
                     headingPhaseDifferential += ",BIAS_IA_MAG";
                     headingPhaseDifferential += ",BIAS_IB_MAG";
                     headingPhaseDifferential += ",BIAS_IC_MAG";
-                    String filenamePHaseDifferential = outputDirectory + "\\DATA-DIODE-MICOM-PHASE-DIFFERENTIAL-FILE.CSV";
+                    String filenamePHaseDifferential = outputDirectory + "/DATA-DIODE-MICOM-PHASE-DIFFERENTIAL-FILE.CSV";
                     TextWriter productFilePhaseDifferential = null;
                     if (isUsed_PHASEDIF)
                     {
@@ -2693,7 +2693,7 @@ namespace WaveAnalytics
                     headingSequenceComponents += ",V2_PH";
                     headingSequenceComponents += ",V0_MAG";
                     headingSequenceComponents += ",V0_PH";
-                    String filenameSequenceComponents = outputDirectory + "\\DATA-DIODE-MICOM-SEQUENCE-COMPONENTS-FILE.CSV";
+                    String filenameSequenceComponents = outputDirectory + "/DATA-DIODE-MICOM-SEQUENCE-COMPONENTS-FILE.CSV";
                     TextWriter productFileSequenceComponents = null;
                     if (isUsed_SEQUENCE)
                     {
@@ -2725,7 +2725,7 @@ namespace WaveAnalytics
                     headingPowerValues += ",PF_B";
                     headingPowerValues += ",PF_C";
                     headingPowerValues += ",PF_3P";
-                    String filenamePowerValues = outputDirectory + "\\DATA-DIODE-MICOM-POWER-VALUES-FILE.CSV";
+                    String filenamePowerValues = outputDirectory + "/DATA-DIODE-MICOM-POWER-VALUES-FILE.CSV";
                     TextWriter productFilePowerValues = null;
                     if (isUsed_POWER)
                     {

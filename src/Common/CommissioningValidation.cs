@@ -147,7 +147,7 @@ namespace WaveAnalytics
             foreach (string oscFile in oscFiles)        // For each file in the Data Files directory
             {
                 string fileType = oscFile.Substring(oscFile.LastIndexOf('.') + 1);
-                string noDir = oscFile.Substring(oscFile.LastIndexOf('\\') + 1);
+                string noDir = Path.GetFileName(oscFile);
 
                 fileType = fileType.ToUpper();
 
@@ -242,7 +242,7 @@ namespace WaveAnalytics
         {
             // Parse name of log file to find out if this file applies to switch or clock   2488  or  2100 or 1600 or 8388 or 1510
 
-            string fileNoPath = logFile.Substring(logFile.LastIndexOf('\\') + 1);
+            string fileNoPath = Path.GetFileName(logFile);
             string fileNoExt = fileNoPath.Substring(0, fileNoPath.LastIndexOf('.'));
 
             string[] filenameFields = fileNoExt.Split(',');
@@ -599,7 +599,7 @@ namespace WaveAnalytics
 
                 outLine1 = "->Config_Station_Name, Config_Device_Name, Port_Number, Port_ID, Port_MediaType, Port_State, Port_Status";
 
-                fileName = outputDirectory + '\\' + currentStation + ',' + currentDevice + ",DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG";
+                fileName = outputDirectory + '/' + currentStation + ',' + currentDevice + ",DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG";
 
                 if (!System.IO.File.Exists(fileName))
                 {
@@ -648,7 +648,7 @@ namespace WaveAnalytics
 
                 outLine1 = "->Config_Station_Name, Config_Device_Name, Port_Number, Port_ID, Port_MediaType, Port_State, Port_Status, Port PTP State, Port PTP Status, Port PTP Protocol Engine Status";
 
-                fileName = outputDirectory + '\\' + currentStation + ',' + currentDevice + ",DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG";
+                fileName = outputDirectory + '/' + currentStation + ',' + currentDevice + ",DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG";
 
                 if (!System.IO.File.Exists(fileName))
                 {
@@ -726,7 +726,7 @@ namespace WaveAnalytics
 
                 outLine1 = "->Config_Station_Name, Config_Device_Name, Port_Number, Port_ID, Port_MediaType, Port_State, Port_Status, Port PTP State, Port PTP Status, Port PTP Protocol Engine Status";
 
-                fileName = outputDirectory + '\\' + currentStation + ',' + currentDevice + ",DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG";
+                fileName = outputDirectory + '/' + currentStation + ',' + currentDevice + ",DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG";
 
                 if (!System.IO.File.Exists(fileName))
                 {
@@ -819,7 +819,7 @@ namespace WaveAnalytics
                         {
                             currentStation = devices[0].configStationName;
 
-                            string fileName1 = outputDirectory + '\\' + currentStation + ",DATA-DIODE-COMMISSIONING-RELAY-VALIDATION-REPORT.DIG";
+                            string fileName1 = outputDirectory + '/' + currentStation + ",DATA-DIODE-COMMISSIONING-RELAY-VALIDATION-REPORT.DIG";
 
                             outLine1 = "->Config_Station_Name, Event_Station_Name, Config_Device_Name, Event_Device_Name, WW_or_CFC, IP_Address, PortNumber, Password, Status, File_Count, Filename";
                             //             StationName1,    Station_Name,      Device_Name,   Device_Name,   Type,  Device IP Addr, Port Number, Password, Status, 5, fileLocation
@@ -841,7 +841,7 @@ namespace WaveAnalytics
                                     deviceFile.Dispose();
 
                                     currentStation = dev.configStationName;
-                                    deviceFile = new System.IO.StreamWriter(outputDirectory + '\\' + currentStation + ",DATA-DIODE-COMMISSIONING-RELAY-VALIDATION-REPORT.DIG");
+                                    deviceFile = new System.IO.StreamWriter(outputDirectory + '/' + currentStation + ",DATA-DIODE-COMMISSIONING-RELAY-VALIDATION-REPORT.DIG");
                                     deviceFile.WriteLine(outLine1);
                                     deviceFile.WriteLine(outLine);
                                 }
@@ -861,7 +861,7 @@ namespace WaveAnalytics
                             }
 
                             currentStation = switches[0].GetStationName();
-                            string fileName1 = outputDirectory + '\\' + currentStation + ",DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-VALIDATION-REPORT.DIG";
+                            string fileName1 = outputDirectory + '/' + currentStation + ",DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-VALIDATION-REPORT.DIG";
 
                             outLine1 = "->Protocol_Type, Config_Station_Name, Config_Device_Name, Config_IP_Address, Device_IP_Address";
 
@@ -881,7 +881,7 @@ namespace WaveAnalytics
                                     switchFile.Close();
                                     switchFile.Dispose();
                                     currentStation = sw.GetStationName();
-                                    switchFile = new System.IO.StreamWriter(outputDirectory + '\\' + currentStation + ",DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-VALIDATION-REPORT.DIG");
+                                    switchFile = new System.IO.StreamWriter(outputDirectory + '/' + currentStation + ",DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-VALIDATION-REPORT.DIG");
                                     switchFile.WriteLine(outLine1);
                                     switchFile.WriteLine(outLine);
                                 }
@@ -936,7 +936,7 @@ namespace WaveAnalytics
                         {
                             currentStation = clocks[0].GetStationName();
 
-                            string fileName1 = outputDirectory + '\\' + currentStation + ",DATA-DIODE-COMMISSIONING-GPS-CLOCK-VALIDATION-REPORT.DIG";
+                            string fileName1 = outputDirectory + '/' + currentStation + ",DATA-DIODE-COMMISSIONING-GPS-CLOCK-VALIDATION-REPORT.DIG";
 
                             outLine1 = "->Protocol_Type, Config_IP_Address, Config_Station_Name, Config_Device_Name, Log_Device_Name";
 
@@ -957,7 +957,7 @@ namespace WaveAnalytics
                                     clockFile.Dispose();
 
                                     currentStation = ck.GetStationName();
-                                    clockFile = new System.IO.StreamWriter(outputDirectory + '\\' + currentStation + ",DATA-DIODE-COMMISSIONING-GPS-CLOCK-VALIDATION-REPORT.DIG");
+                                    clockFile = new System.IO.StreamWriter(outputDirectory + '/' + currentStation + ",DATA-DIODE-COMMISSIONING-GPS-CLOCK-VALIDATION-REPORT.DIG");
                                     clockFile.WriteLine(outLine1);
                                     clockFile.WriteLine(outLine);
                                 }

@@ -18,7 +18,7 @@ namespace WaveAnalytics
         public void GetConnectionString()
         {
             string basePath = Directory.GetCurrentDirectory();
-            string SQLSettingsPath = basePath + "\\WA_SQL_Settings.INI";
+            string SQLSettingsPath = basePath + "/WA_SQL_Settings.INI";
 
             //read the ini file
             string[] lines = System.IO.File.ReadAllLines(SQLSettingsPath);
@@ -45,7 +45,7 @@ namespace WaveAnalytics
                     }
                     else if (val == "Password")
                     {
-                        pwfilepath = Directory.GetCurrentDirectory() + "\\WA_PW.txt";
+                        pwfilepath = Directory.GetCurrentDirectory() + "/WA_PW.txt";
                         if (File.Exists(pwfilepath))
                         {
                             password2 = File.ReadAllText(pwfilepath);
@@ -82,7 +82,7 @@ namespace WaveAnalytics
             keylist.Add("Password=" + password2);
             keylist.Add("Database=" + database);
             System.IO.File.WriteAllLines(SQLSettingsPath, keylist);
-            File.WriteAllText(Directory.GetCurrentDirectory() + "\\WA_PW.txt", password2);
+            File.WriteAllText(Directory.GetCurrentDirectory() + "/WA_PW.txt", password2);
             
             return;
         }

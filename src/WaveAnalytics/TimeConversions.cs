@@ -68,7 +68,7 @@ namespace WaveAnalytics
                 }
                 if (millis.Length > 0)
                 {
-                    newTime = hours + ":" + minutes + ":" + seconds + "." + millis;
+                    newTime = hours + ":" + minutes + ":" + seconds + "." + millis.TrimStart('.');
                 }
             }
             else if (time.Length == 5)

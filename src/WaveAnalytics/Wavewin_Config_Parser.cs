@@ -106,7 +106,7 @@ namespace WaveAnalytics
         public void CreateOuputFile(string outputDir)
         {
             string[] nodesArr = new string[stationList.Count];
-            string outputFile = outputDir + "\\DATA-DIODE-STATIONS-COMMISSIONED-REPORT.CSV";
+            string outputFile = outputDir + "/DATA-DIODE-STATIONS-COMMISSIONED-REPORT.CSV";
             for (int i = 0; i < stationList.Count; i++)
             {
                 nodesArr[i] = stationList[i].Node_ToString();

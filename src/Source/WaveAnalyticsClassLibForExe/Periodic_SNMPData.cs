@@ -143,7 +143,7 @@ namespace WaveAnalytics
 
         public void ParseSNMPLog()
         {
-            string filenameOnly = filename.Substring(filename.LastIndexOf('\\') + 1);
+            string filenameOnly = Path.GetFileName(filename);
             filenameOnly = filenameOnly.Substring(0, filenameOnly.LastIndexOf('.'));
             string[] confInfo = filenameOnly.Split(',');
 
