@@ -24,6 +24,11 @@ namespace WaveAnalytics.Tests
             File.WriteAllText(Path.Combine(folder, name), content);
         }
 
+        public void CopyData(string folder, string dataName, string name)
+        {
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", dataName), Path.Combine(folder, name));
+        }
+
         public int RunAnalytics(string interval = "15", string threshold = "5")
         {
             return Program.Main(new[] { Logs, Events, Out, Activity, interval, threshold });
@@ -32,6 +37,19 @@ namespace WaveAnalytics.Tests
         public string[] Output(string name)
         {
             return File.ReadAllLines(Path.Combine(Out, name));
+        }
+
+        // The value of a named column in data row 'row' (1 is the first row after the header)
+        public string Cell(string name, int row, string column)
+        {
+            string[] lines = Output(name);
+            int index = Array.IndexOf(lines[0].Split(','), column);
+            return lines[row].Split(',')[index];
+        }
+
+        public bool Exists(string name)
+        {
+            return File.Exists(Path.Combine(Out, name));
         }
 
         public void Dispose()
