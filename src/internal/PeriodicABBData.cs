@@ -218,6 +218,8 @@ namespace WaveAnalytics
                     if (value != fs_DateTime) {
                         retValue = true;
                     }
+                } else {
+                    retValue = true;
                 }
             }
 
@@ -236,6 +238,8 @@ namespace WaveAnalytics
                     if (value != lastFaultLocationTime) {
                         retValue = true;
                     }
+                } else {
+                    retValue = true;
                 }
             }
 
