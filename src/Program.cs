@@ -8,23 +8,21 @@ namespace WaveAnalytics
     {
         public static int Main(string[] args)
         {
-            if (args.Length == 6)
+            if (args.Length == 6 || args.Length == 4)
             {
                 if (!File.Exists(args[3]))
                 {
                     MaintainLog.CreateLog(args[3]);
                 }
-                new LogAnalytics(args[0], args[1], args[2], args[3], args[4], args[5]).RunAnalytics();
-                return 0;
-            }
 
-            if (args.Length == 4)
-            {
-                if (!File.Exists(args[3]))
+                if (args.Length == 6)
                 {
-                    MaintainLog.CreateLog(args[3]);
+                    new LogAnalytics(args[0], args[1], args[2], args[3], args[4], args[5]).RunAnalytics();
                 }
-                new CommissioningValidation(args[0], args[1], args[2], args[3]).RunValidation();
+                else
+                {
+                    new CommissioningValidation(args[0], args[1], args[2], args[3]).RunValidation();
+                }
                 return 0;
             }
 

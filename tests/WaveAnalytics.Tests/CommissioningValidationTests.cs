@@ -6,11 +6,6 @@ namespace WaveAnalytics.Tests
     // CommissioningValidation keeps its devices in static lists for the whole process, so each test uses its own station
     public class CommissioningValidationTests
     {
-        private static string[] Report(Workspace w, string name)
-        {
-            return w.Output(name);
-        }
-
         [Fact]
         public void FourArgumentsWriteTheValidationReports()
         {
@@ -35,18 +30,18 @@ namespace WaveAnalytics.Tests
 
                 Assert.Equal(0, Program.Main(new[] { config, osc, w.Out, w.Activity }));
 
-                string[] relays = Report(w, "STATIONA,DATA-DIODE-COMMISSIONING-RELAY-VALIDATION-REPORT.DIG");
+                string[] relays = w.Output("STATIONA,DATA-DIODE-COMMISSIONING-RELAY-VALIDATION-REPORT.DIG");
                 Assert.Contains("STATIONA,STATIONA,RELAY1,RELAY1,Wavewin,10.0.0.11,20000,pw1,Enabled,1,\"" + Path.Combine(osc, "230101,120000000,-5t,STATIONA,RELAY1,ACME.CEV") + "\"", relays);
                 Assert.Contains("STATIONA,,RELAY2,,Wavewin,10.0.0.12,20000,pw2,Disabled,0,", relays);
                 Assert.Contains("STATIONA,STATIONA,RELAY3,RELAY3,CFC,10.0.0.21,102,,Enabled,1,\"" + Path.Combine(osc, "230101,120000000,-5t,STATIONA,RELAY3,ACME.CFG") + "\"", relays);
-                string[] switches = Report(w, "STATIONA,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-VALIDATION-REPORT.DIG");
+                string[] switches = w.Output("STATIONA,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-VALIDATION-REPORT.DIG");
                 Assert.Contains("Syslog,STATIONA,RS910-1,10.0.0.32,10.0.0.32", switches);
                 Assert.Contains("SNMP,STATIONA,RSG2100-1,10.0.0.31,10.0.0.31", switches);
-                Assert.Contains("SNMP,10.0.0.33,STATIONA,SEL-2488-1,GPSCLOCK1", Report(w, "STATIONA,DATA-DIODE-COMMISSIONING-GPS-CLOCK-VALIDATION-REPORT.DIG"));
+                Assert.Contains("SNMP,10.0.0.33,STATIONA,SEL-2488-1,GPSCLOCK1", w.Output("STATIONA,DATA-DIODE-COMMISSIONING-GPS-CLOCK-VALIDATION-REPORT.DIG"));
                 Assert.Equal(new[] {
                     "->Config_Station_Name, Config_Device_Name, Port_Number, Port_ID, Port_MediaType, Port_State, Port_Status, Port PTP State, Port PTP Status, Port PTP Protocol Engine Status",
                     "STATIONA,RSG2100-1,1,Port 1,Ethernet,Enabled,Up,Enabled,Functional,Slave",
-                    "STATIONA,RSG2100-1,2,,,,Down,,," }, Report(w, "STATIONA,RSG2100,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG"));
+                    "STATIONA,RSG2100-1,2,,,,Down,,," }, w.Output("STATIONA,RSG2100,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG"));
                 Assert.True(w.Exists("STATIONA,RS910,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG"));
             }
         }
@@ -68,7 +63,7 @@ namespace WaveAnalytics.Tests
 
                 new CommissioningValidation(config, osc, w.Out, w.Activity).RunValidation();
 
-                string[] relays = Report(w, "STATIONB,DATA-DIODE-COMMISSIONING-RELAY-VALIDATION-REPORT.DIG");
+                string[] relays = w.Output("STATIONB,DATA-DIODE-COMMISSIONING-RELAY-VALIDATION-REPORT.DIG");
                 Assert.Equal(3, relays.Length);
                 Assert.StartsWith("STATIONB,SUB B,RELAY5,FEEDER 5,Wavewin,10.0.0.15,20000,pw5,Enabled,2,", relays[1]);
                 Assert.Equal("STATIONB,,*RELAY6,,Wavewin,10.0.0.16,20000,pw6,Disabled,0,", relays[2]);
