@@ -76,6 +76,24 @@ namespace WaveAnalytics.Tests
         }
 
         [Fact]
+        public void SEL487ECaptureBecomesTheTransformerFiles()
+        {
+            using (Workspace w = new Workspace())
+            {
+                w.CopyData(w.Logs, "SEL487E-PeriodicSELLog.txt", "240115,134500,-5h,STATION1,XFMR1(SEL-487E),PeriodicSELLog.txt");
+
+                w.RunAnalytics();
+
+                string file = "DATA-DIODE-SEL-TRANSFORMER-METERING-FILE.CSV";
+                Assert.StartsWith("01/15/24,13:45:00,01/15/24,13:45:30,STATION1,XFMR1(SEL-487E),S,,200.1,0.00,", w.Output(file)[1]);
+                Assert.Equal(new[] { "20.11", "20.22", "20.33", "60.66" }, new[] { "mwA", "mwB", "mwC", "mw3P" }.Select(c => w.Cell(file, 1, c)));
+                Assert.Equal(new[] { "5.11", "5.22", "5.33", "15.66" }, new[] { "mvarA", "mvarB", "mvarC", "mvar3P" }.Select(c => w.Cell(file, 1, c)));
+                Assert.Equal(new[] { "1.30", "0.03", "T", "66.000", "60.02", "60.01" }, new[] { "IRTC", "IOPCF2", "SECONDARY_WINDING", "vaMag_Secondary", "FREQ_Secondary", "FREQ" }.Select(c => w.Cell(file, 1, c)));
+                Assert.Equal("01/15/24,13:45:00,01/15/24,13:45:30,STATION1,XFMR1(SEL-487E),115000.00,30.00,115100.00,-90.00,115200.00,150.00,0.075,Satisfied,0.075,Satisfied,0.15,Satisfied,,,,,,,0,N/A,0,N/A,0,N/A", w.Output("DATA-DIODE-SEL-TRANSFORMER-PHASE-TO-PHASE.CSV")[1]);
+            }
+        }
+
+        [Fact]
         public void TheDeviceNameChoosesTheRelayParser()
         {
             using (Workspace w = new Workspace())

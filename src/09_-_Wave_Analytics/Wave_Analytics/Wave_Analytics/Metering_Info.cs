@@ -695,7 +695,7 @@ namespace WaveAnalytics
                     vaLine = x + 2;
                 }
 
-                if (fullCommand[x].ToUpper().Contains("ACTIVE"))
+                if (fullCommand[x].ToUpper().Contains("ACTIVE") && !fullCommand[x].ToUpper().Contains("REACTIVE"))
                 {
                     activeLine = x + 2;
                 }
