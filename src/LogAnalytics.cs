@@ -93,7 +93,7 @@ namespace WaveAnalytics
                     {
                         String[] lineSplit = line.Split(',');
                         String element = lineSplit[3].Substring(0, lineSplit[3].LastIndexOf('_'));
-                        String state = lineSplit[3].Substring(lineSplit[3].IndexOf('_') + 1, (lineSplit[3].Length - (lineSplit[3].IndexOf('_') + 1)));
+                        String state = lineSplit[3].Substring(lineSplit[3].LastIndexOf('_') + 1, (lineSplit[3].Length - (lineSplit[3].LastIndexOf('_') + 1)));
                         state = state.ToUpper();
 
                         int year;
@@ -254,6 +254,7 @@ namespace WaveAnalytics
                 //need to parse some lines in wavewin which seem to lack substation name ('name')
                 if (lineSplit[4] == "POLL CYCLE START")
                 {
+                    timeStartKey.RemoveAll(x => x.Item1 == lineSplit[2]);
                     timeStartKey.Add(Tuple.Create(lineSplit[2], lineSplit[3]));
                 }
                 if (lineSplit[4] != "POLL CYCLE START")

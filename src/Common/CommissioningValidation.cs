@@ -418,12 +418,12 @@ namespace WaveAnalytics
             {
                 string[] lineFields = line.Split(',');
 
-                if(lineFields[1].Contains("2228") ||lineFields[1].Contains("2100") || lineFields[1].Contains("8388") || lineFields[1].Contains("909") || lineFields[1].Contains("1600") || lineFields[1].Contains("910") || lineFields[1].Contains("1510"))  // Switch
+                if(lineFields.Length > 1 && (lineFields[1].Contains("2228") ||lineFields[1].Contains("2100") || lineFields[1].Contains("8388") || lineFields[1].Contains("909") || lineFields[1].Contains("1600") || lineFields[1].Contains("910") || lineFields[1].Contains("1510")))  // Switch
                 {
                     ValidateSwitches s = new ValidateSwitches(stationName, lineFields[1].Trim(), lineFields[0].Trim(), "Syslog");
                     switches.Add(s);
                 }
-                else if (lineFields[1].Contains("2488"))  // Clock
+                else if (lineFields.Length > 1 && lineFields[1].Contains("2488"))  // Clock
                 {
                     ValidateClocks c = new ValidateClocks (stationName, lineFields[1].Trim(), lineFields[0].Trim(), "Syslog");
                     clocks.Add(c);
@@ -445,12 +445,12 @@ namespace WaveAnalytics
             {
                 string[] lineFields = line.Split(',');
 
-                if(lineFields[4].Contains("2228") || lineFields[4].Contains("2100") || lineFields[4].Contains("8388") || lineFields[4].Contains("909") || lineFields[4].Contains("1600") || lineFields[4].Contains("910") || lineFields[4].Contains("1510"))      // Switch
+                if(lineFields.Length > 4 && (lineFields[4].Contains("2228") || lineFields[4].Contains("2100") || lineFields[4].Contains("8388") || lineFields[4].Contains("909") || lineFields[4].Contains("1600") || lineFields[4].Contains("910") || lineFields[4].Contains("1510")))      // Switch
                 {
                     ValidateSwitches s = new ValidateSwitches(lineFields[3].Trim(), lineFields[4].Trim(), lineFields[0].Trim(), "SNMP");
                     switches.Add(s);
                 }
-                else if (lineFields[4].Contains("2488")) // Clock
+                else if (lineFields.Length > 4 && lineFields[4].Contains("2488")) // Clock
                 {
                     ValidateClocks c = new ValidateClocks (lineFields[3].Trim(), lineFields[4].Trim(), lineFields[0].Trim(), "SNMP");
                     clocks.Add(c);
@@ -466,7 +466,7 @@ namespace WaveAnalytics
 
             while ((line = file.ReadLine()) != null)
             {
-                if(line[0] != ';')
+                if(line.Length > 0 && line[0] != ';')
                 {
                     string[] lineFields = line.Split(',');
                     ValidationInfo newDevice = new ValidationInfo();
@@ -827,7 +827,7 @@ namespace WaveAnalytics
                             System.IO.TextWriter deviceFile = new System.IO.StreamWriter(fileName1);
                             deviceFile.WriteLine(outLine1);
 
-                            foreach (ValidationInfo dev in devices)
+                            foreach (ValidationInfo dev in devices.GroupBy((ValidationInfo x) => x.configStationName).SelectMany(x => x))
                             {
                                 string outLine = dev.configStationName + ',' + dev.oscStationName + ',' + dev.configDeviceName + ',' + dev.oscDeviceName + ',' + dev.configType + ',' + dev.IPaddress + ',' + dev.portNumber + ',' + dev.password + ',' + dev.enabled + ',' + dev.fileCount.ToString() + ',' + dev.filename;
 
@@ -868,7 +868,7 @@ namespace WaveAnalytics
                             System.IO.TextWriter switchFile = new System.IO.StreamWriter(fileName1);
                             switchFile.WriteLine(outLine1);
 
-                            foreach (ValidateSwitches sw in switches)
+                            foreach (ValidateSwitches sw in switches.GroupBy((ValidateSwitches x) => x.GetStationName()).SelectMany(x => x))
                             {
                                 string outLine = sw.GetProtocolType() + ',' + sw.GetStationName() + ',' + sw.GetDeviceName() + ',' + sw.GetConfigIP() + ',' + sw.GetDeviceIP();
 
@@ -943,7 +943,7 @@ namespace WaveAnalytics
                             System.IO.TextWriter clockFile = new System.IO.StreamWriter(fileName1);
                             clockFile.WriteLine(outLine1);
 
-                            foreach (ValidateClocks ck in clocks)
+                            foreach (ValidateClocks ck in clocks.GroupBy((ValidateClocks x) => x.GetStationName()).SelectMany(x => x))
                             {
                                 string outLine = ck.GetProtocolType() + ',' + ck.GetConfigIP() + ',' + ck.GetStationName() + ',' + ck.GetConfigDeviceName() + ',' + ck.GetDeviceDeviceName();
 

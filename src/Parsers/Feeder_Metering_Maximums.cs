@@ -113,7 +113,7 @@ namespace WaveAnalytics
                                 bool one = double.TryParse(splitString[2], out val); bool two = double.TryParse(splitString[5], out val);
                                 if (one && two)
                                 {
-                                    nodes.Add(new Node(splitString[0], splitString[1], splitString[2] + " " + splitString[3], splitString[4], splitString[5] + " " + splitString[6]));
+                                    nodes.Add(new Node(splitString[0] + " " + splitString[1], splitString[2], splitString[3] + " " + splitString[4], splitString[5], splitString[6] + " " + splitString[7]));
                                 }
                             }
                         }
@@ -126,7 +126,7 @@ namespace WaveAnalytics
                             }
                             else if (double.TryParse(splitString[2], out val))
                             {
-                                nodes.Add(new Node(splitString[0], splitString[1], splitString[2] + " " + splitString[3], "-", "-"));
+                                nodes.Add(new Node(splitString[0] + " " + splitString[1], splitString[2], splitString[3] + " " + splitString[4], "-", "-"));
                             }
                         }
                     }

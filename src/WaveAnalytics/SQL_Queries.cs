@@ -28,6 +28,7 @@ namespace WaveAnalytics
             string password2 = "";
             string pwfilepath = "";
             string database = "";
+            string passphrase = Environment.GetEnvironmentVariable("WA_SQL_PASSPHRASE") ?? "PLACEHOLDER_PASSPHRASE";
 
             foreach (string line in lines)
             {
@@ -51,18 +52,18 @@ namespace WaveAnalytics
                             password2 = File.ReadAllText(pwfilepath);
                             if (password2 == key)
                             {
-                                password = Security.DecryptStringAES(key, "PLACEHOLDER_PASSPHRASE");
+                                password = Security.DecryptStringAES(key, passphrase);
                             }
                             else
                             {
                                 password = key;
-                                password2 = Security.EncryptStringAES(key, "PLACEHOLDER_PASSPHRASE");
+                                password2 = Security.EncryptStringAES(key, passphrase);
                             }
                         }
                         else
                         {
                             password = key;
-                            password2 = Security.EncryptStringAES(key, "PLACEHOLDER_PASSPHRASE");
+                            password2 = Security.EncryptStringAES(key, passphrase);
                         }
                     }
                     else if (val == "Database")
@@ -431,7 +432,7 @@ namespace WaveAnalytics
         public Dictionary<string, string> GetABBFaultSummaryDateTime()
         {
             // This is a quick way to get all the quantites we need for Wave Trends
-            string abbFaultSummaryQuery = "select SUBSTATION_NAME, DEVICE_NAME, Fault_Summary_DateTime from (select SUBSTATION_NAME, DEVICE_NAME, Fault_Summary_DateTime, MAX(MyDateTime) as 'DateTime' from (select SUBSTATION_NAME, DEVICE_NAME, Fault_Summary_DateTime, CAST([CPU_DATE] as DATETIME) + CAST(cast([CPU_TIME] as time(7)) as DATETIME) as 'MyDateTime' from wavebase.dbo.DD_ABB_Fault_Summary_Report) a group by SUBSTATION_NAME, DEVICE_NAME, Fault_Summary_DateTime) aa ";
+            string abbFaultSummaryQuery = "select a.SUBSTATION_NAME, a.DEVICE_NAME, b.Fault_Summary_DateTime from (select SUBSTATION_NAME, DEVICE_NAME, MAX(MyDateTime) as 'DateTime' from (select SUBSTATION_NAME, DEVICE_NAME, CAST([CPU_DATE] as DATETIME) + CAST(cast([CPU_TIME] as time(7)) as DATETIME) as 'MyDateTime' from wavebase.dbo.DD_ABB_Fault_Summary_Report) aa group by SUBSTATION_NAME, DEVICE_NAME) a left join (select SUBSTATION_NAME, DEVICE_NAME, Fault_Summary_DateTime, CAST([CPU_DATE] as DATETIME) + CAST(cast([CPU_TIME] as time(7)) as DATETIME) as 'MyDateTime' from wavebase.dbo.DD_ABB_Fault_Summary_Report) b on a.SUBSTATION_NAME = b.SUBSTATION_NAME and a.DEVICE_NAME = b.DEVICE_NAME and a.DateTime = b.MyDateTime";
 
 
             Dictionary<string, string> result = new Dictionary<string, string>();
@@ -462,7 +463,7 @@ namespace WaveAnalytics
         public Dictionary<string, string> GetABBFaultLocationDateTime()
         {
             // This is a quick way to get all the quantites we need for Wave Trends
-            string abbFaultLocationQuery = "select SUBSTATION_NAME, DEVICE_NAME, LAST_FAULT_LOCATION_TIME from (select SUBSTATION_NAME, DEVICE_NAME, LAST_FAULT_LOCATION_TIME, MAX(MyDateTime) as 'DateTime' from (select SUBSTATION_NAME, DEVICE_NAME, LAST_FAULT_LOCATION_TIME, CAST([CPU_DATE] as DATETIME) + CAST(cast([CPU_TIME] as time(7)) as DATETIME) as 'MyDateTime' from wavebase.dbo.DD_ABB_Fault_Location_Report) a group by SUBSTATION_NAME, DEVICE_NAME, LAST_FAULT_LOCATION_TIME) aa ";
+            string abbFaultLocationQuery = "select a.SUBSTATION_NAME, a.DEVICE_NAME, b.LAST_FAULT_LOCATION_TIME from (select SUBSTATION_NAME, DEVICE_NAME, MAX(MyDateTime) as 'DateTime' from (select SUBSTATION_NAME, DEVICE_NAME, CAST([CPU_DATE] as DATETIME) + CAST(cast([CPU_TIME] as time(7)) as DATETIME) as 'MyDateTime' from wavebase.dbo.DD_ABB_Fault_Location_Report) aa group by SUBSTATION_NAME, DEVICE_NAME) a left join (select SUBSTATION_NAME, DEVICE_NAME, LAST_FAULT_LOCATION_TIME, CAST([CPU_DATE] as DATETIME) + CAST(cast([CPU_TIME] as time(7)) as DATETIME) as 'MyDateTime' from wavebase.dbo.DD_ABB_Fault_Location_Report) b on a.SUBSTATION_NAME = b.SUBSTATION_NAME and a.DEVICE_NAME = b.DEVICE_NAME and a.DateTime = b.MyDateTime";
 
 
             Dictionary<string, string> result = new Dictionary<string, string>();

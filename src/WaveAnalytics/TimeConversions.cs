@@ -42,6 +42,10 @@ namespace WaveAnalytics
                 }
                 dateTime[1] = timeSplit[0] + ":" + timeSplit[1] + ":" + timeSplit[2];
             }
+            else if (dateTime.Length == 3 && dateTime[2].Equals("AM") && dateTime[1].StartsWith("12:"))
+            {
+                dateTime[1] = "00" + dateTime[1].Substring(2);
+            }
             return dateTime[1];
         }
 
@@ -52,7 +56,7 @@ namespace WaveAnalytics
         public static string ConvertCOMNAMETime(string time)
         {
             string newTime = "";
-            if (time.Length >= 6)
+            if (time.Length >= 6 && time.IndexOf('.') != 5)
             {
                 string hours = time.Substring(0, 2);
                 string minutes = time.Substring(2, 2);
@@ -71,12 +75,12 @@ namespace WaveAnalytics
                     newTime = hours + ":" + minutes + ":" + seconds + "." + millis.TrimStart('.');
                 }
             }
-            else if (time.Length == 5)
+            else if (time.Length == 5 || time.IndexOf('.') == 5)
             {
                 string hours = time.Substring(0, 1);
                 string minutes = time.Substring(1, 2);
                 string seconds = time.Substring(3, 2);
-                newTime = hours + ":" + minutes + ":" + seconds;
+                newTime = hours + ":" + minutes + ":" + seconds + time.Substring(5);
             }
 
             return newTime;

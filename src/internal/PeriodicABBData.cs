@@ -701,8 +701,8 @@ namespace WaveAnalytics
             {
                 string[] cols = s.Split(',');
                 string signalName = cols[0];
-                string signalInstance = cols[1];
-                string signalValue = cols[2];
+                string signalInstance = cols.Length > 1 ? cols[1] : "";
+                string signalValue = cols.Length > 2 ? cols[2] : "";
 
                 try {
                     // parse out values for phase metering fields

@@ -61,11 +61,16 @@ namespace WaveAnalytics.Tests
                 string database = Path.Combine(w.Root, "wavebase.db");
                 MakeDatabase(database,
                     "insert into DD_ABB_LED_Status_Report values ('STATION5','REF615-1','LED1','On','01/14/24','13:45:00')",
-                    "insert into DD_SNMP_Port_Settings values ('STATION7','RSG2100-1','2','PortStatus','Up','01/14/24','13:45:00')");
+                    "insert into DD_SNMP_Port_Settings values ('STATION7','RSG2100-1','2','PortStatus','Up','01/14/24','13:45:00')",
+                    "insert into DD_ABB_Fault_Summary_Report values ('STATION5','REF615-1','2024-01-10 08:00:00','01/10/24','10:00:00')",
+                    "insert into DD_ABB_Fault_Summary_Report values ('STATION5','REF615-1','2024-01-14 09:59:59','01/14/24','13:45:00')",
+                    "insert into DD_ABB_Fault_Location_Report values ('STATION5','REF615-1','2024-01-10 08:00:01','01/10/24','10:00:00')",
+                    "insert into DD_ABB_Fault_Location_Report values ('STATION5','REF615-1','2024-01-14 10:00:01','01/14/24','13:45:00')");
                 WriteSettings(w, database, "secret1");
                 w.Write(w.Logs, "240115,134500,-5h,STATION5,REF615-1,61850_Nodes.csv",
                     "LED 1 Status,1,On\nLED 1 Description,1,Trip\nLED 1 Last Change,1,2024-01-15 13:00:00\n" +
-                    "LED 2 Status,1,Off\nLED 2 Description,1,Alarm\nLED 2 Last Change,1,2024-01-15 13:00:00\n");
+                    "LED 2 Status,1,Off\nLED 2 Description,1,Alarm\nLED 2 Last Change,1,2024-01-15 13:00:00\n" +
+                    "Fault Summary IA_Mag,1,2500.5\nFault Summary Last Change,1,2024-01-14 09:59:59\nFault calculation made,1,Yes\nTime of Calculation,1,2024-01-14 10:00:01\n");
                 w.Write(w.Logs, "240115,134500,-5h,STATION7,RSG2100-1,SNMP_Manager.log", "1.3.6.1.2.1.2.2.1.8.1,1\n1.3.6.1.2.1.2.2.1.8.2,2\n");
 
                 InWorkingDirectory(w, () => w.RunAnalytics());
@@ -76,6 +81,8 @@ namespace WaveAnalytics.Tests
                 Assert.Equal(new[] { "CPU_DATE,CPU_TIME,SUBSTATION_NAME,DEVICE_NAME,PORT_NUMBER,SETTING_NAME,SETTING_VALUE,SETTING_UNIT",
                     "01/15/24,13:45:00,STATION7,RSG2100-1,1,PortStatus,Up,String",
                     "01/15/24,13:45:00,STATION7,RSG2100-1,2,PortStatus,Down,String" }, w.Output("DATA-DIODE-SNMP-PORT-SETTINGS.CSV"));
+                Assert.False(w.Exists("DATA-DIODE-ABB-FAULT-SUMMARY-FILE.CSV"));
+                Assert.False(w.Exists("DATA-DIODE-ABB-LAST-FAULT-LOCATION-FILE.CSV"));
                 string cipher = StoredPassword(w);
                 Assert.Equal(File.ReadAllText(Path.Combine(w.Root, "WA_PW.txt")), cipher);
                 Assert.Equal("secret1", Security.DecryptStringAES(cipher, Passphrase));
@@ -106,6 +113,20 @@ namespace WaveAnalytics.Tests
                 Assert.NotEqual(first, replaced);
                 Assert.Equal(File.ReadAllText(Path.Combine(w.Root, "WA_PW.txt")), replaced);
                 Assert.Equal("secret2", Security.DecryptStringAES(replaced, Passphrase));
+
+                WriteSettings(w, database, "secret3");
+                Environment.SetEnvironmentVariable("WA_SQL_PASSPHRASE", "site passphrase");
+                try
+                {
+                    InWorkingDirectory(w, () => w.RunAnalytics());
+                    InWorkingDirectory(w, () => w.RunAnalytics());
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("WA_SQL_PASSPHRASE", null);
+                }
+                Assert.DoesNotContain("Exception", File.ReadAllText(w.Activity));
+                Assert.Equal("secret3", Security.DecryptStringAES(StoredPassword(w), "site passphrase"));
             }
         }
 

@@ -13,10 +13,12 @@ namespace WaveAnalytics.Tests
             {
                 string config = w.Logs, osc = w.Events;
                 w.Write(config, "Wavewin_Config.txt", "Entry#,Port#(1),Port#(2),Group,Title,Driver,Station,Enabled,Connection\n" +
-                    "1,1,0,1,RELAY1,5,STATIONA,1,TCP~pw1~IP=10.0.0.11:20000\n2,1,0,1,RELAY2,0,STATIONA,1,TCP~pw2~IP=10.0.0.12:20000\n");
-                w.Write(config, "CFC_MMS.ini", "1,10.0.0.21,102,x,STATIONA,RELAY3\n");
-                w.Write(config, "SNMP_Devices.ini", "10.0.0.31,1,SNMP,STATIONA,RSG2100-1\n10.0.0.33,2,SNMP,STATIONA,SEL-2488-1\n");
-                w.Write(config, "Syslog_IPaddresses.ini", "10.0.0.32,RS910-1\n");
+                    "1,1,0,1,RELAY1,5,STATIONA,1,TCP~pw1~IP=10.0.0.11:20000\n3,1,0,1,RELAYZ,5,STATIONZ,1,TCP~pwz~IP=10.0.0.70:20000\n" +
+                    "2,1,0,1,RELAY2,0,STATIONA,1,TCP~pw2~IP=10.0.0.12:20000\n");
+                w.Write(config, "CFC_MMS.ini", "1,10.0.0.21,102,x,STATIONA,RELAY3\n\n");
+                w.Write(config, "SNMP_Devices.ini", "10.0.0.31,1,SNMP,STATIONA,RSG2100-1\n10.0.0.33,2,SNMP,STATIONA,SEL-2488-1\n\n" +
+                    "10.0.0.71,3,SNMP,STATIONZ,RSG2100-9\n10.0.0.73,4,SNMP,STATIONZ,SEL-2488-9\n10.0.0.74,5,SNMP,STATIONA,SEL-2488-7\n10.0.0.75,6,SNMP,STATIONA,RSG2100-7\n");
+                w.Write(config, "Syslog_IPaddresses.ini", "10.0.0.32,RS910-1\n\n");
                 w.Write(config, "SysLogSettings.txt", "Station Name=STATIONA\n");
                 w.Write(osc, "230101,120000000,-5t,STATIONA,RELAY1,ACME.CEV", "\"RID=RELAY1\",\"SID=STATIONA\"\n");
                 w.Write(osc, "230101,120000000,-5t,STATIONA,RELAY3,ACME.CFG", "STATIONA,RELAY3,1999\n1,1A,0D\n");
@@ -37,7 +39,10 @@ namespace WaveAnalytics.Tests
                 string[] switches = w.Output("STATIONA,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-VALIDATION-REPORT.DIG");
                 Assert.Contains("Syslog,STATIONA,RS910-1,10.0.0.32,10.0.0.32", switches);
                 Assert.Contains("SNMP,STATIONA,RSG2100-1,10.0.0.31,10.0.0.31", switches);
+                Assert.Contains("SNMP,STATIONA,RSG2100-7,10.0.0.75,", switches);
                 Assert.Contains("SNMP,10.0.0.33,STATIONA,SEL-2488-1,GPSCLOCK1", w.Output("STATIONA,DATA-DIODE-COMMISSIONING-GPS-CLOCK-VALIDATION-REPORT.DIG"));
+                Assert.Contains("SNMP,10.0.0.74,STATIONA,SEL-2488-7,", w.Output("STATIONA,DATA-DIODE-COMMISSIONING-GPS-CLOCK-VALIDATION-REPORT.DIG"));
+                Assert.Contains("STATIONZ,,RELAYZ,,Wavewin,10.0.0.70,20000,pwz,Enabled,0,", w.Output("STATIONZ,DATA-DIODE-COMMISSIONING-RELAY-VALIDATION-REPORT.DIG"));
                 Assert.Equal(new[] {
                     "->Config_Station_Name, Config_Device_Name, Port_Number, Port_ID, Port_MediaType, Port_State, Port_Status, Port PTP State, Port PTP Status, Port PTP Protocol Engine Status",
                     "STATIONA,RSG2100-1,1,Port 1,Ethernet,Enabled,Up,Enabled,Functional,Slave",

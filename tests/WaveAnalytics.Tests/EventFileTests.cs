@@ -26,18 +26,20 @@ namespace WaveAnalytics.Tests
             using (Workspace w = new Workspace())
             {
                 w.Write(w.Events, DIG, DIGFile("13:00:00.100", "IN101_ON", "13:00:01.100", "IN101_OFF", "13:00:02.100", "IN101_ON",
-                    "13:00:03.100", "IN101_OFF", "13:00:04.100", "IN101_ON", "13:00:10.500", "IN102_ON"));
+                    "13:00:03.100", "IN101_OFF", "13:00:04.100", "IN101_ON", "13:00:10.500", "IN102_ON", "13:00:11.000", "LOP_A_OFF"));
 
                 w.RunAnalytics("15", "5");
 
                 Assert.Equal(new[] {
                     "STATION,DEVICE,ELEMENT,FIRST_TIME,LAST_TIME,STATE_CHANGE_COUNT,FILENAME,INTERVAL_COUNT",
                     "STATION1,FDR1(SEL-351),IN101,01/15/2024 13:00:00.100,01/15/2024 13:00:04.100,5," + FileName + ",1",
-                    "STATION1,FDR1(SEL-351),IN102,01/15/2024 13:00:10.500,01/15/2024 13:00:10.500,1," + FileName + ",1" },
+                    "STATION1,FDR1(SEL-351),IN102,01/15/2024 13:00:10.500,01/15/2024 13:00:10.500,1," + FileName + ",1",
+                    "STATION1,FDR1(SEL-351),LOP_A,01/15/2024 13:00:11.000,01/15/2024 13:00:11.000,1," + FileName + ",1" },
                     w.Output("DATA-DIODE-SER-SUMMARY-FILE.CSV"));
                 Assert.Equal(new[] {
                     "STATION,DEVICE,COLLECTION_TIME,TRIGGER_DATE,TRIGGER_TIME,ELEMENT,STATE,FILENAME",
-                    "STATION1,FDR1(SEL-351),01/15/2024 13:45:00,01/15/2024,13:00:10.500,IN102,ON," + FileName },
+                    "STATION1,FDR1(SEL-351),01/15/2024 13:45:00,01/15/2024,13:00:10.500,IN102,ON," + FileName,
+                    "STATION1,FDR1(SEL-351),01/15/2024 13:45:00,01/15/2024,13:00:11.000,LOP_A,OFF," + FileName },
                     w.Output("DATA-DIODE-SER-FILE.CSV"));
                 string[] memory = w.Output("WA_Memory.txt");
 

@@ -13,14 +13,16 @@ namespace WaveAnalytics.Tests
             {
                 w.Write(w.Logs, "240115,130000,-5t,STATION1,HealthLog,ACME.csv", "h,Station,Device,Time,Status\n" +
                     "1,STATION1,RELAY1,1/15/24 12:59:50 PM,Connection Opened\n2,STATION1,RELAY1,1/15/24 1:00:20 PM,Connection Closed\n" +
-                    "3,STATION1,RELAY2,1/15/24 1:01:00 AM,Connection Opened\n4,STATION1,RELAY2,1/15/24 1:01:10 AM,Connection Failed\n");
+                    "3,STATION1,RELAY2,1/15/24 1:01:00 AM,Connection Opened\n4,STATION1,RELAY2,1/15/24 1:01:10 AM,Connection Failed\n" +
+                    "5,STATION1,RELAY3,1/14/24 11:59:50 PM,Connection Opened\n6,STATION1,RELAY3,1/15/24 12:00:20 AM,Connection Closed\n");
 
                 w.RunAnalytics();
 
                 Assert.Equal(new[] {
                     "STATION_NAME,DEVICE_NAME,CONNECTION_DATE,CONNECTION_TIME,CONNECTION_DURATION_(SECONDS),CONNECTION_STATUS,CONNECTION_PASS_FAIL",
                     "STATION1,RELAY1,01/15/24,13:00:20,30,Connection Completed Successfully,1",
-                    "STATION1,RELAY2,01/15/24,1:01:10,10,Connection Failed,0" }, w.Output("DATA-DIODE-HEALTH-FILE.CSV"));
+                    "STATION1,RELAY2,01/15/24,1:01:10,10,Connection Failed,0",
+                    "STATION1,RELAY3,01/15/24,00:00:20,30,Connection Completed Successfully,1" }, w.Output("DATA-DIODE-HEALTH-FILE.CSV"));
             }
         }
 
@@ -31,13 +33,16 @@ namespace WaveAnalytics.Tests
             {
                 w.Write(w.Logs, "240115,140000,-5h,STATION2,HealthLog,ACME.csv", "h,Name1,Name2,Time,Event\n" +
                     "1,STATION2,RELAY3,1/15/24 14:00:00,POLL CYCLE START\n2,STATION2,RELAY3,1/15/24 14:00:45,POLL CYCLE END\n" +
-                    "3,STATION2,RELAY4,1/15/24 14:01:00,POLL CYCLE START\n4,STATION2,RELAY4,1/15/24 14:01:05,NO RESPONSE\n");
+                    "3,STATION2,RELAY4,1/15/24 14:01:00,POLL CYCLE START\n4,STATION2,RELAY4,1/15/24 14:01:05,NO RESPONSE\n" +
+                    "5,STATION2,RELAY3,1/15/24 14:15:00,POLL CYCLE START\n6,STATION2,RELAY3,1/15/24 14:15:20,POLL CYCLE END\n");
 
                 w.RunAnalytics();
 
                 string[] rows = w.Output("DATA-DIODE-HEALTH-FILE.CSV");
                 Assert.Equal("STATION2,RELAY3,01/15/24,14:00:00,45,Connection Completed Successfully,1", rows[1]);
                 Assert.Equal("STATION2,RELAY4,01/15/24,14:01:00,5,NO RESPONSE,0", rows[2]);
+                Assert.Equal("STATION2,RELAY3,01/15/24,14:15:00,20,Connection Completed Successfully,1", rows[3]);
+                Assert.Equal(4, rows.Length);
             }
         }
 

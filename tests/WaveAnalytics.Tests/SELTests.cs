@@ -17,6 +17,8 @@ namespace WaveAnalytics.Tests
                 w.CopyData(w.Logs, "SEL351-CommissioningLog.txt", SEL351);
                 w.CopyData(w.Logs, "SEL411L-PeriodicSELLog.txt", SEL411L);
                 w.CopyData(w.Logs, "SEL487B-PeriodicSELLog.txt", SEL487B);
+                w.Write(w.Logs, "240115,134500,-5h,STATION2,FDR3(SEL-411L),CommissioningLog.txt", "=>DAT\n01/15/24\n=>TIM\n13:45:20\n" +
+                    "=>STA A\nFailures\nNo Failures\n\nWarnings\nNo Warnings\n\nRelay Disabled\n=>\n");
 
                 w.RunAnalytics();
 
@@ -28,10 +30,14 @@ namespace WaveAnalytics.Tests
                 Assert.Contains(basics + "CTR,120,,Relay Configuratio", w.Output("DATA-DIODE-SEL-SETTINGS-FILE.CSV"));
                 Assert.Contains(basics + "51G1T,1,INTEGER,1", w.Output("DATA-DIODE-SEL-TARGETS-FILE.CSV"));
                 Assert.Contains(basics + "IA,10.2,01/11/24 02:00:00.000,250.5,01/10/24 08:00:00.000", w.Output("DATA-DIODE-FEEDER-PHASE-MAX-MIN.CSV"));
+                Assert.Equal(new[] { basics + "STATION A,FEEDER 1,DRIVER_SOFTWARE_VERSION,Z103,String" }, w.Output("DATA-DIODE-SEL-COMMISH-SETTINGS.CSV").Where(l => l.Contains("DRIVER_SOFTWARE_VERSION") && l.Contains("FDR1")));
 
                 string basics411 = "01/15/24,13:45:00,01/15/24,13:45:20,STATION2,FDR2(SEL-411L),";
                 Assert.Contains(basics411 + "1,AVG_ELECT_OP_TIME_(ms)_TRIPC,22.5,Millisecond", w.Output("DATA-DIODE-SEL-BREAKER-STATS-FILE.CSV"));
                 Assert.Contains(basics411 + "PMV01,21.500", w.Output("DATA-DIODE-TEMP-READINGS.CSV"));
+                Assert.Contains("01/15/24,13:45:00,01/15/24,13:45:20,STATION2,FDR3(SEL-411L),,,RELAY_STATUS,DISABLED,String", w.Output("DATA-DIODE-SEL-COMMISH-SETTINGS.CSV"));
+                Assert.Contains(basics411 + "IA (A),10.2,01/11/24 02:00:00.000,250.5,01/10/24 08:00:00.000", w.Output("DATA-DIODE-FEEDER-PHASE-MAX-MIN.CSV"));
+                Assert.Contains(basics411 + "MW 3P,-,-,5.5,01/10/24 09:00:00.000", w.Output("DATA-DIODE-FEEDER-PHASE-MAX-MIN.CSV"));
                 Assert.StartsWith(basics411 + "EIA-422,OK,G.703,FAILED,Enabled,GPS,12,34,,OK,FAILED", w.Output("DATA-DIODE-COM87L-FILE.CSV")[1]);
                 Assert.StartsWith(basics411 + "01/14/24,10:48:32.125,AG,,12.34,12.34,60.01,TRIP ZONE1 AG,Open", w.Output("DATA-DIODE-FAULT-SUMMARY-FILE.CSV")[1]);
                 Assert.Equal(basics411 + "125.10,62.50,-62.60,0.10,124.90,62.40,-62.50,0.20", w.Output("DATA-DIODE-BATTERY-VOLTAGE-REPORT.CSV")[1]);
@@ -41,7 +47,7 @@ namespace WaveAnalytics.Tests
                 Assert.Contains(basics487 + "Z1,0.02,1.50", w.Output("DATA-DIODE-SEL-BUS-DIFFERENTIAL-METDIF-FILE.CSV"));
 
                 Assert.Equal(3, w.Output("DATA-DIODE-SEL-METERING-FILE.CSV").Length);
-                Assert.Equal(4, w.Output("DATA-DIODE-FILE-COUNTS.CSV").Length);
+                Assert.Equal(5, w.Output("DATA-DIODE-FILE-COUNTS.CSV").Length);
             }
         }
 

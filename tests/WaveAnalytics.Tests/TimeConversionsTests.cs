@@ -11,6 +11,7 @@ namespace WaveAnalytics.Tests
             Assert.Equal("12:00:00.000", TimeConversions.ConvertCOMNAMETime("120000000"));
             Assert.Equal("13:45:00", TimeConversions.ConvertCOMNAMETime("134500"));
             Assert.Equal("7:43:18", TimeConversions.ConvertCOMNAMETime("74318"));
+            Assert.Equal("7:43:18.0000000", TimeConversions.ConvertCOMNAMETime("74318.0000000"));
         }
 
         [Fact]
@@ -35,6 +36,7 @@ namespace WaveAnalytics.Tests
             Assert.Equal("13:00:30", TimeConversions.ConvertToMilitaryTime(new[] { "1/15/24", "1:00:30", "PM" }));
             Assert.Equal("12:10:00", TimeConversions.ConvertToMilitaryTime(new[] { "1/15/24", "12:10:00", "PM" }));
             Assert.Equal("1:00:30", TimeConversions.ConvertToMilitaryTime(new[] { "1/15/24", "1:00:30", "AM" }));
+            Assert.Equal("00:10:00", TimeConversions.ConvertToMilitaryTime(new[] { "1/15/24", "12:10:00", "AM" }));
         }
     }
 }

@@ -202,14 +202,11 @@ namespace WaveAnalytics
                         {
                             if (relayString[0] == 'Z')
                             {
-                                for (int x = 0; x < 4; x++)
-                                {
-                                    driverSoftwareNumber += relayString[x];
+                                driverSoftwareNumber = relayString.Substring(0, 4);
 
-                                    String thisFilesKey = givenSubstationName + givenDeviceName + "DRIVER_SOFTWARE_VERSION";
-                                    commishSettings.Add(new DeviceSettings("DRIVER_SOFTWARE_VERSION", driverSoftwareNumber, "String", thisFilesKey));
-                                    commishSettings_NoIP.Add(new DeviceSettings("DRIVER_SOFTWARE_VERSION", driverSoftwareNumber, "String", thisFilesKey));
-                                }
+                                String thisFilesKey = givenSubstationName + givenDeviceName + "DRIVER_SOFTWARE_VERSION";
+                                commishSettings.Add(new DeviceSettings("DRIVER_SOFTWARE_VERSION", driverSoftwareNumber, "String", thisFilesKey));
+                                commishSettings_NoIP.Add(new DeviceSettings("DRIVER_SOFTWARE_VERSION", driverSoftwareNumber, "String", thisFilesKey));
                             }
 
                             if (relayString[0] == 'V')
@@ -905,7 +902,7 @@ namespace WaveAnalytics
             int seLogicLocation = -11;
             int warningLocation = -11;
             int powerSupplyVoltageLocation = -11;
-            bool relayEnabled = true;
+            bool relayEnabled = false;
 
             //Go through every line
             for (int x = 0; x < fullCommand.Count; x++)
@@ -1086,14 +1083,11 @@ namespace WaveAnalytics
                             {
                                 if (relayString[0] == 'Z')
                                 {
-                                    for (int x = 0; x < 4; x++)
-                                    {
-                                        driverSoftwareNumber += relayString[x];
+                                    driverSoftwareNumber = relayString.Substring(0, 4);
 
-                                        thisFilesKey = givenSubstationName + givenDeviceName + "DRIVER_SOFTWARE_VERSION";
-                                        commishSettings.Add(new DeviceSettings("DRIVER_SOFTWARE_VERSION", driverSoftwareNumber, "String", thisFilesKey));
-                                        commishSettings_NoIP.Add(new DeviceSettings("DRIVER_SOFTWARE_VERSION", driverSoftwareNumber, "String", thisFilesKey));
-                                    }
+                                    thisFilesKey = givenSubstationName + givenDeviceName + "DRIVER_SOFTWARE_VERSION";
+                                    commishSettings.Add(new DeviceSettings("DRIVER_SOFTWARE_VERSION", driverSoftwareNumber, "String", thisFilesKey));
+                                    commishSettings_NoIP.Add(new DeviceSettings("DRIVER_SOFTWARE_VERSION", driverSoftwareNumber, "String", thisFilesKey));
                                 }
 
                                 if (relayString[0] == 'V')

@@ -52,7 +52,7 @@ namespace WaveAnalytics
         private float[] c_powerFactor = new float[8];
 
         //Variables originating from command 4
-        private UInt32[] frequency = new UInt32[8];
+        private float[] frequency = new float[8];
 
         //Variables originating from command 5
         private String[] rtcSyncSource = new String[3];
@@ -158,14 +158,14 @@ namespace WaveAnalytics
                     {
                         if ((va_PH[0] > -360 && va_PH[0] < 360 && vb_PH[0] > -360 && vb_PH[0] != 0.00f && vb_PH[0] < 360 && vc_PH[0] > -360 && vc_PH[0] != 0.00f && vc_PH[0] < 360))
                             this.version83 += 1;
-                        else if (va_PH[3] > -360 && va_PH[3] < 360 && vb_PH[3] > -360 && vb_PH[3] != 0.00f && vb_PH[3] < 360 && vc_PH[3] > -360 && vc_PH[3] != 0.00f && vc_PH[3] < 360)
+                        else if (va_PH[2] > -360 && va_PH[2] < 360 && vb_PH[2] > -360 && vb_PH[2] != 0.00f && vb_PH[2] < 360 && vc_PH[2] > -360 && vc_PH[2] != 0.00f && vc_PH[2] < 360)
                             version83 += 1;
                     }
                     if (versionNumber == 1)
                     {
                         if ((va_PH[1] > -360 && va_PH[1] < 360 && vb_PH[1] > -360 && vb_PH[1] != 0.00f && vb_PH[1] < 360 && vc_PH[1] > -360 && vc_PH[1] != 0.00f && vc_PH[1] < 360))
                             this.version73 += 1;
-                        else if (va_PH[4] > -360 && va_PH[4] < 360 && vb_PH[4] > -360 && vb_PH[4] != 0.00f && vb_PH[4] < 360 && vc_PH[4] > -360 && vc_PH[4] != 0.00f && vc_PH[4] < 360)
+                        else if (va_PH[3] > -360 && va_PH[3] < 360 && vb_PH[3] > -360 && vb_PH[3] != 0.00f && vb_PH[3] < 360 && vc_PH[3] > -360 && vc_PH[3] != 0.00f && vc_PH[3] < 360)
                             version73 += 1;
                     }
                     if (versionNumber == 2)
@@ -256,15 +256,15 @@ namespace WaveAnalytics
                     if (source == 1 && registers.Length == 4)
                     {
                         this.frequency[source3vI] = BitConverter.ToUInt16(new byte[] { registers[1], registers[0] }, 0);
-                        this.frequency[source3vI] = (uint)(this.frequency[source3vI] * 0.01);
+                        this.frequency[source3vI] = (float)(this.frequency[source3vI] * 0.01);
                         this.frequency[source3vI + 2] = BitConverter.ToUInt16(new byte[] { registers[3], registers[2] }, 0);
-                        this.frequency[source3vI + 2] = (uint)(this.frequency[source3vI + 2] * 0.01);
+                        this.frequency[source3vI + 2] = (float)(this.frequency[source3vI + 2] * 0.01);
 
                     }
                     if (source == 1 && registers.Length == 2)
                     {
                         this.frequency[source3vI] = BitConverter.ToUInt16(new byte[] { registers[1], registers[0] }, 0);
-                        this.frequency[source3vI] = (uint)(this.frequency[source3vI] * 0.01);
+                        this.frequency[source3vI] = (float)(this.frequency[source3vI] * 0.01);
                     }
                 }
 
@@ -420,14 +420,14 @@ namespace WaveAnalytics
                     {
                         if ((ia_PH[0] > -360 && ia_PH[0] < 360 && ib_PH[0] > -360 && ib_PH[0] != 0.00f && ib_PH[0] < 360 && ic_PH[0] > -360 && ic_PH[0] != 0.00f && ic_PH[0] < 360))
                             this.version83 += 1;
-                        else if (ia_PH[3] > -360 && ia_PH[3] < 360 && ib_PH[3] > -360 && ib_PH[3] != 0.00f && ib_PH[3] < 360 && ic_PH[3] > -360 && ic_PH[3] != 0.00f && ic_PH[3] < 360)
+                        else if (ia_PH[2] > -360 && ia_PH[2] < 360 && ib_PH[2] > -360 && ib_PH[2] != 0.00f && ib_PH[2] < 360 && ic_PH[2] > -360 && ic_PH[2] != 0.00f && ic_PH[2] < 360)
                             version83 += 1;
                     }
                     if (versionNumber == 1)
                     {
                         if ((ia_PH[1] > -360 && ia_PH[1] < 360 && ib_PH[1] > -360 && ib_PH[1] != 0.00f && ib_PH[1] < 360 && ic_PH[1] > -360 && ic_PH[1] != 0.00f && ic_PH[1] < 360))
                             this.version73 += 1;
-                        else if (ia_PH[4] > -360 && ia_PH[4] < 360 && ib_PH[4] > -360 && ib_PH[4] != 0.00f && ib_PH[4] < 360 && ic_PH[4] > -360 && ic_PH[4] != 0.00f && ic_PH[4] < 360)
+                        else if (ia_PH[3] > -360 && ia_PH[3] < 360 && ib_PH[3] > -360 && ib_PH[3] != 0.00f && ib_PH[3] < 360 && ic_PH[3] > -360 && ic_PH[3] != 0.00f && ic_PH[3] < 360)
                             version73 += 1;
                     }
                     if (versionNumber == 2)
