@@ -25,7 +25,7 @@ namespace WaveAnalytics
         /*
          * This method assumes that dateTime is in the format 
          * datetime[0] = date,  datetime[1] = time,  datetime[2] = AM or PM
-         * Returns a string with date in military format (pm times converted to military)
+         * Returns a string with date in military format (pm times, and 12 am, converted to military)
          */
         public static string ConvertToMilitaryTime(string[] dateTime)
         {
