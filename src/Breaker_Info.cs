@@ -104,8 +104,8 @@ namespace WaveAnalytics
 
                     if (s.Contains("Date:"))
                     {
-                        relayDate = SELParser2(s, "Date:", "", "", 1, false, false);
-                        relayTime = SELParser2(s, "Time:", "", "", 1, false, false);
+                        relayDate = SELKeyParser(s, "Date:", "", "", 1, false, false);
+                        relayTime = SELKeyParser(s, "Time:", "", "", 1, false, false);
 
                         result = true;
                     }

@@ -82,28 +82,28 @@ namespace WaveAnalytics
 
                 if (fullCommand[i].ToUpper().Contains("DATE:"))
                 {
-                    faultDate = this.SELParser2(fullCommand[i], "Date:", "", "", 1, false);
-                    faultTime = this.SELParser2(fullCommand[i], "Time:", "", "", 1, false);
+                    faultDate = this.SELKeyParser(fullCommand[i], "Date:", "", "", 1, false);
+                    faultTime = this.SELKeyParser(fullCommand[i], "Time:", "", "", 1, false);
                 }
                 if (fullCommand[i].ToUpper().Contains("EVENT:"))
                 {
-                    eventType = this.SELParser2(fullCommand[i], "Event:", "", "", 1, false);
+                    eventType = this.SELKeyParser(fullCommand[i], "Event:", "", "", 1, false);
                 }
                 if (fullCommand[i].ToUpper().Contains("FLM:"))
                 {
-                    eventType = this.SELParser2(fullCommand[i], "Event:", "", "", 1, false);
-                    flm = this.SELParser2(fullCommand[i], "FLM:", "", "", 1, false);
+                    eventType = this.SELKeyParser(fullCommand[i], "Event:", "", "", 1, false);
+                    flm = this.SELKeyParser(fullCommand[i], "FLM:", "", "", 1, false);
                 }
                 if (fullCommand[i].ToUpper().Contains("LOCATION:"))
                 {
-                    twLocation = this.SELParser2(fullCommand[i], "Location:", "", "", 1, false, true);
+                    twLocation = this.SELKeyParser(fullCommand[i], "Location:", "", "", 1, false, true);
                     if (twLocation.Contains("$$")) { twLocation = "-"; }
-                    zBasedLocation = this.SELParser2(fullCommand[i], "Location:", "", "", 1, false);
+                    zBasedLocation = this.SELKeyParser(fullCommand[i], "Location:", "", "", 1, false);
                     if (zBasedLocation.Contains("$$")) { zBasedLocation = "-"; }
                 }
                 if (fullCommand[i].ToUpper().Contains("SHOT"))
                 {
-                    frequency = this.SELParser2(fullCommand[i], "Freq:", "", "", 1, false);
+                    frequency = this.SELKeyParser(fullCommand[i], "Freq:", "", "", 1, false);
                 }
                 if (fullCommand[i].ToUpper().Contains("TARGETS:"))
                 {

@@ -168,7 +168,7 @@ namespace WaveAnalytics
                     {
                         int locationOfString = nextLine.IndexOf("ID\"");
                         string nextLineReplacement = nextLine.Substring(locationOfString + 1, nextLine.Length - (locationOfString + 1));
-                        relayFID = SELParser1(nextLineReplacement, '=');
+                        relayFID = SELDelimiterParser(nextLineReplacement, '=');
                         relayFID = relayFID.Substring(0, relayFID.IndexOf("\""));
                         relayManufactorer = relayFID.Substring(0, 3);
 
@@ -182,7 +182,7 @@ namespace WaveAnalytics
                     }
                     else 
                     {
-                        relayFID = SELParser1(nextLine, '=');
+                        relayFID = SELDelimiterParser(nextLine, '=');
                         relayFID = relayFID.Substring(0, relayFID.IndexOf("\""));
                         relayManufactorer = relayFID.Substring(0, 3);
 
@@ -244,7 +244,7 @@ namespace WaveAnalytics
                 
                 if (nextLine.Contains("BFID="))
                 {
-                    relayDetails = SELParser1(nextLine, '=');
+                    relayDetails = SELDelimiterParser(nextLine, '=');
                     relayDetails = relayDetails.Substring(0, relayDetails.IndexOf("\""));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "RELAY_DETAILS";
@@ -254,7 +254,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("PARTNO="))
                 {
-                    partNumber = SELParser1(nextLine, '=');
+                    partNumber = SELDelimiterParser(nextLine, '=');
                     partNumber = partNumber.Substring(0, partNumber.IndexOf("\""));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "PART_NUMBER";
@@ -264,7 +264,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("CID="))
                 {
-                    cid = SELParser1(nextLine, '=');
+                    cid = SELDelimiterParser(nextLine, '=');
                     cid = cid.Substring(0, cid.IndexOf("\""));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "CID";
@@ -274,7 +274,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("CONFIG="))
                 {
-                    config = SELParser1(nextLine, '=');
+                    config = SELDelimiterParser(nextLine, '=');
                     config = config.Substring(0, config.IndexOf("\""));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "CONFIG";
@@ -284,7 +284,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("configVersion="))
                 {
-                    configVersion = SELParser1(nextLine, '=');
+                    configVersion = SELDelimiterParser(nextLine, '=');
                     configVersion = configVersion.Substring(0, configVersion.IndexOf("\""));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "CONFIG_VERSION";
@@ -294,7 +294,7 @@ namespace WaveAnalytics
 
                 if (nextLine.ToUpper().Contains("IEDNAME="))
                 {
-                    iedName = SELParser1(nextLine, '=');
+                    iedName = SELDelimiterParser(nextLine, '=');
                     iedName = iedName.Substring(0, iedName.IndexOf("\""));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "IED_NAME";
@@ -304,7 +304,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("SPECIAL="))
                 {
-                    specialNumber = SELParser1(nextLine, '=');
+                    specialNumber = SELDelimiterParser(nextLine, '=');
                     specialNumber = specialNumber.Substring(0, specialNumber.IndexOf("\""));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "SPECIAL_NUMBER";
@@ -339,7 +339,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("Partnumber") || nextLine.Contains("PartNumber"))
                 {
-                    partNumber = SELParser2(nextLine, "Partnumber", "PartNumber", "", 2, false, false);
+                    partNumber = SELKeyParser(nextLine, "Partnumber", "PartNumber", "", 2, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "PART_NUMBER";
                     commishSettings.Add(new DeviceSettings("PART_NUMBER", partNumber, "String", thisFilesKey));
@@ -348,7 +348,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("Mainboard"))
                 {
-                    serialNumber = SELParser2(nextLine, "Mainboard", "MainBoard", "", 2, false, false);
+                    serialNumber = SELKeyParser(nextLine, "Mainboard", "MainBoard", "", 2, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "SERIAL_NUMBER";
                     commishSettings.Add(new DeviceSettings("SERIAL_NUMBER", serialNumber, "String", thisFilesKey));
@@ -357,7 +357,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("Current (CT):"))
                 {
-                    analogInputs_currentW = SELParser2(nextLine, "(CT):", "", "", 1, false, false);
+                    analogInputs_currentW = SELKeyParser(nextLine, "(CT):", "", "", 1, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "ANALOG_INPUTS_CURRENT_W";
                     commishSettings.Add(new DeviceSettings("ANALOG_INPUTS_CURRENT_W", analogInputs_currentW, "Float", thisFilesKey));
@@ -366,7 +366,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("Voltage (PT):"))
                 {
-                    analogInputs_voltageY = SELParser2(nextLine, "(PT):", "", "", 1, false, false);
+                    analogInputs_voltageY = SELKeyParser(nextLine, "(PT):", "", "", 1, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "ANALOG_INPUTS_VOLTAGE_Y";
                     commishSettings.Add(new DeviceSettings("ANALOG_INPUTS_VOLTAGE_Y", analogInputs_voltageY, "Float", thisFilesKey));
@@ -414,18 +414,18 @@ namespace WaveAnalytics
                 {
                     if (nextLine.Contains("RID") && nextLine.Contains("TID"))
                     {
-                        relayDeviceName = SELParser2(nextLine, "RID", "", "TID", 1, true, false);
-                        relaySubstationName = SELParser2(nextLine, "TID", "", "RID", 1, true, false);
+                        relayDeviceName = SELKeyParser(nextLine, "RID", "", "TID", 1, true, false);
+                        relaySubstationName = SELKeyParser(nextLine, "TID", "", "RID", 1, true, false);
                     }
 
                     if (nextLine.Contains("RID") && !nextLine.Contains("TID"))
                     {
-                        relayDeviceName = SELParser2(nextLine, "RID", "", "TID", 1, true, false);
+                        relayDeviceName = SELKeyParser(nextLine, "RID", "", "TID", 1, true, false);
                     }
 
                     if (!nextLine.Contains("RID") && nextLine.Contains("TID"))
                     {
-                        relaySubstationName = SELParser2(nextLine, "TID", "", "RID", 1, true, false);
+                        relaySubstationName = SELKeyParser(nextLine, "TID", "", "RID", 1, true, false);
                     }
                 }
             }
@@ -438,7 +438,7 @@ namespace WaveAnalytics
             {
                 if (nextLine.Contains("Offset"))
                 {
-                    utcTimeSource = SELParser1(nextLine, ':');
+                    utcTimeSource = SELDelimiterParser(nextLine, ':');
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "UTC_TIME_SETTING";
                     commishSettings.Add(new DeviceSettings("UTC_TIME_SETTING", utcTimeSource, "String", thisFilesKey));
@@ -447,7 +447,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("Time Source") || nextLine.Contains("TimeSource"))
                 {
-                    timeSource = SELParser2(nextLine, "Source", "TimeSource", "", 2, false, false);
+                    timeSource = SELKeyParser(nextLine, "Source", "TimeSource", "", 2, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "TIME_SOURCE";
                     commishSettings.Add(new DeviceSettings("TIME_SOURCE", timeSource, "String", thisFilesKey));
@@ -458,7 +458,7 @@ namespace WaveAnalytics
                 {
                     if (nextLine.ToUpper().Contains("TIME QUALITY"))
                     {
-                        irigTimeQuality = SELParser2(nextLine, "Quality:", "QUALITY:", "", 2, true, false);
+                        irigTimeQuality = SELKeyParser(nextLine, "Quality:", "QUALITY:", "", 2, true, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "IRIG_TIME_QUALITY";
                         commishSettings.Add(new DeviceSettings("IRIG_TIME_QUALITY", irigTimeQuality, "String", thisFilesKey));
@@ -475,7 +475,7 @@ namespace WaveAnalytics
             {
                 if (nextLine.Contains("Part Number") || nextLine.Contains("Partnumber"))
                 {
-                    partNumber = SELParser1(nextLine, ':');
+                    partNumber = SELDelimiterParser(nextLine, ':');
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "PART_NUMBER";
                     commishSettings.Add(new DeviceSettings("PART_NUMBER", partNumber, "String", thisFilesKey));
@@ -484,7 +484,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("Serial Number"))
                 {
-                    serialNumber = SELParser1(nextLine, ':');
+                    serialNumber = SELDelimiterParser(nextLine, ':');
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "SERIAL_NUMBER";
                     commishSettings.Add(new DeviceSettings("SERIAL_NUMBER", serialNumber, "String", thisFilesKey));
@@ -493,7 +493,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("BFID"))
                 {
-                    relayDetails = SELParser1(nextLine, '=');
+                    relayDetails = SELDelimiterParser(nextLine, '=');
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "RELAY_DETAILS";
                     commishSettings.Add(new DeviceSettings("RELAY_DETAILS", relayDetails, "String", thisFilesKey));
@@ -502,7 +502,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("Current (CT):"))
                 {
-                    analogInputs_currentW = SELParser2(nextLine, "(CT):", "", "", 1, false, false);
+                    analogInputs_currentW = SELKeyParser(nextLine, "(CT):", "", "", 1, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "ANALOG_INPUTS_CURRENT_W";
                     commishSettings.Add(new DeviceSettings("ANALOG_INPUTS_CURRENT_W", analogInputs_currentW, "Float", thisFilesKey));
@@ -511,7 +511,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("Voltage (PT):"))
                 {
-                    analogInputs_voltageY = SELParser2(nextLine, "(PT):", "", "", 1, false, false);
+                    analogInputs_voltageY = SELKeyParser(nextLine, "(PT):", "", "", 1, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "ANALOG_INPUTS_VOLTAGE_Y";
                     commishSettings.Add(new DeviceSettings("ANALOG_INPUTS_VOLTAGE_Y", analogInputs_voltageY, "Float", thisFilesKey));
@@ -545,7 +545,7 @@ namespace WaveAnalytics
             {
                 if (nextLine.Contains("Part Number") || nextLine.Contains("Partnumber"))
                 {
-                    partNumber = SELParser1(nextLine, ':');
+                    partNumber = SELDelimiterParser(nextLine, ':');
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "PART_NUMBER";
                     commishSettings.Add(new DeviceSettings("PART_NUMBER", partNumber, "String", thisFilesKey));
@@ -554,7 +554,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("Serial Number"))
                 {
-                    serialNumber = SELParser1(nextLine, ':');
+                    serialNumber = SELDelimiterParser(nextLine, ':');
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "SERIAL_NUMBER";
                     commishSettings.Add(new DeviceSettings("SERIAL_NUMBER", serialNumber, "String", thisFilesKey));
@@ -563,7 +563,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("BFID"))
                 {
-                    relayDetails = SELParser1(nextLine, '=');
+                    relayDetails = SELDelimiterParser(nextLine, '=');
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "RELAY_DETAILS";
                     commishSettings.Add(new DeviceSettings("RELAY_DETAILS", relayDetails, "String", thisFilesKey));
@@ -574,7 +574,7 @@ namespace WaveAnalytics
                 {
                     if (nextLine.Contains("W:"))
                     {
-                        analogInputs_currentW = SELParser2(nextLine, "Currents:", "", "", 1, false, false);
+                        analogInputs_currentW = SELKeyParser(nextLine, "Currents:", "", "", 1, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "ANALOG_INPUTS_CURRENT_W";
                         commishSettings.Add(new DeviceSettings("ANALOG_INPUTS_CURRENT_W", analogInputs_currentW, "Float", thisFilesKey));
@@ -583,7 +583,7 @@ namespace WaveAnalytics
 
                     if (nextLine.Contains("X:"))
                     {
-                        analogInputs_currentX = SELParser2(nextLine, "Currents:", "", "", 1, false, false);
+                        analogInputs_currentX = SELKeyParser(nextLine, "Currents:", "", "", 1, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "ANALOG_INPUTS_CURRENT_X";
                         commishSettings.Add(new DeviceSettings("ANALOG_INPUTS_CURRENT_X", analogInputs_currentX, "Float", thisFilesKey));
@@ -592,7 +592,7 @@ namespace WaveAnalytics
 
                     if (!nextLine.Contains("W:") && !nextLine.Contains("X:"))
                     {
-                        analogInputs_currentW = SELParser2(nextLine, "Currents:", "", "", 1, false, false);
+                        analogInputs_currentW = SELKeyParser(nextLine, "Currents:", "", "", 1, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "ANALOG_INPUTS_CURRENT_W";
                         commishSettings.Add(new DeviceSettings("ANALOG_INPUTS_CURRENT_W", analogInputs_currentW, "Float", thisFilesKey));
@@ -604,7 +604,7 @@ namespace WaveAnalytics
                 {
                     if (nextLine.Contains("Y:"))
                     {
-                        analogInputs_voltageY = SELParser2(nextLine, "Voltage:", "", "", 1, false, false);
+                        analogInputs_voltageY = SELKeyParser(nextLine, "Voltage:", "", "", 1, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "ANALOG_INPUTS_VOLTAGE_Y";
                         commishSettings.Add(new DeviceSettings("ANALOG_INPUTS_VOLTAGE_Y", analogInputs_voltageY, "Float", thisFilesKey));
@@ -613,7 +613,7 @@ namespace WaveAnalytics
 
                     if (nextLine.Contains("Z:"))
                     {
-                        analogInputs_voltageZ = SELParser2(nextLine, "Voltage:", "", "", 1, false, false);
+                        analogInputs_voltageZ = SELKeyParser(nextLine, "Voltage:", "", "", 1, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "ANALOG_INPUTS_VOLTAGE_Z";
                         commishSettings.Add(new DeviceSettings("ANALOG_INPUTS_VOLTAGE_Z", analogInputs_voltageZ, "Float", thisFilesKey));
@@ -622,7 +622,7 @@ namespace WaveAnalytics
 
                     if (!nextLine.Contains("Y:") && !nextLine.Contains("Z:"))
                     {
-                        analogInputs_voltageY = SELParser2(nextLine, "Voltage:", "Voltages:", "", 2, false, false);
+                        analogInputs_voltageY = SELKeyParser(nextLine, "Voltage:", "Voltages:", "", 2, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "ANALOG_INPUTS_VOLTAGE_Y";
                         commishSettings.Add(new DeviceSettings("ANALOG_INPUTS_VOLTAGE_Y", analogInputs_voltageY, "Float", thisFilesKey));
@@ -662,29 +662,29 @@ namespace WaveAnalytics
                     if (nextLine.ToUpper().Contains("BAY 1"))
                     {
                         String thisFilesKey = givenSubstationName + givenDeviceName + "BAY_CARD_1";
-                        commishSettings.Add(new DeviceSettings("BAY_CARD_1", SELParser1(nextLine, ':'), "String", thisFilesKey));
-                        commishSettings_NoIP.Add(new DeviceSettings("BAY_CARD_1", SELParser1(nextLine, ':'), "String", thisFilesKey));
+                        commishSettings.Add(new DeviceSettings("BAY_CARD_1", SELDelimiterParser(nextLine, ':'), "String", thisFilesKey));
+                        commishSettings_NoIP.Add(new DeviceSettings("BAY_CARD_1", SELDelimiterParser(nextLine, ':'), "String", thisFilesKey));
                     }
 
                     if (nextLine.ToUpper().Contains("BAY 2"))
                     {
                         String thisFilesKey = givenSubstationName + givenDeviceName + "BAY_CARD_2";
-                        commishSettings.Add(new DeviceSettings("BAY_CARD_2", SELParser1(nextLine, ':'), "String", thisFilesKey));
-                        commishSettings_NoIP.Add(new DeviceSettings("BAY_CARD_2", SELParser1(nextLine, ':'), "String", thisFilesKey));
+                        commishSettings.Add(new DeviceSettings("BAY_CARD_2", SELDelimiterParser(nextLine, ':'), "String", thisFilesKey));
+                        commishSettings_NoIP.Add(new DeviceSettings("BAY_CARD_2", SELDelimiterParser(nextLine, ':'), "String", thisFilesKey));
                     }
 
                     if (nextLine.ToUpper().Contains("BAY 3"))
                     {
                         String thisFilesKey = givenSubstationName + givenDeviceName + "BAY_CARD_3";
-                        commishSettings.Add(new DeviceSettings("BAY_CARD_3", SELParser1(nextLine, ':'), "String", thisFilesKey));
-                        commishSettings_NoIP.Add(new DeviceSettings("BAY_CARD_3", SELParser1(nextLine, ':'), "String", thisFilesKey));
+                        commishSettings.Add(new DeviceSettings("BAY_CARD_3", SELDelimiterParser(nextLine, ':'), "String", thisFilesKey));
+                        commishSettings_NoIP.Add(new DeviceSettings("BAY_CARD_3", SELDelimiterParser(nextLine, ':'), "String", thisFilesKey));
                     }
 
                     if (nextLine.ToUpper().Contains("BAY 4"))
                     {
                         String thisFilesKey = givenSubstationName + givenDeviceName + "BAY_CARD_4";
-                        commishSettings.Add(new DeviceSettings("BAY_CARD_4", SELParser1(nextLine, ':'), "String", thisFilesKey));
-                        commishSettings_NoIP.Add(new DeviceSettings("BAY_CARD_4", SELParser1(nextLine, ':'), "String", thisFilesKey));
+                        commishSettings.Add(new DeviceSettings("BAY_CARD_4", SELDelimiterParser(nextLine, ':'), "String", thisFilesKey));
+                        commishSettings_NoIP.Add(new DeviceSettings("BAY_CARD_4", SELDelimiterParser(nextLine, ':'), "String", thisFilesKey));
                     }
                 }
             }
@@ -699,7 +699,7 @@ namespace WaveAnalytics
             {
                 if (nextLine.Contains("IP ADDRESS") || nextLine.Contains("IPADDRESS"))
                 {
-                    ipAddress = SELParser2(nextLine, "ADDRESS", "IPADDRESS", "", 2, false, false);
+                    ipAddress = SELKeyParser(nextLine, "ADDRESS", "IPADDRESS", "", 2, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "IP_ADDRESS";
                     commishSettings.Add(new DeviceSettings("IP_ADDRESS", ipAddress, "String", thisFilesKey));
@@ -709,7 +709,7 @@ namespace WaveAnalytics
                 {
                     if (macLocation == 0)
                     {
-                        macAddress = SELParser2(nextLine, "MAC", "1:", "", 2, false, false);
+                        macAddress = SELKeyParser(nextLine, "MAC", "1:", "", 2, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "MAC_ADDRESS";
                         commishSettings.Add(new DeviceSettings("MAC_ADDRESS", macAddress, "String", thisFilesKey));
@@ -717,7 +717,7 @@ namespace WaveAnalytics
 
                     if (macLocation == 1)
                     {
-                        macAddress2 = SELParser2(nextLine, "MAC", "2:", "", 2, false, false);
+                        macAddress2 = SELKeyParser(nextLine, "MAC", "2:", "", 2, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "MAC_ADDRESS_2";
                         commishSettings.Add(new DeviceSettings("MAC_ADDRESS_2", macAddress2, "String", thisFilesKey));
@@ -728,7 +728,7 @@ namespace WaveAnalytics
 
                 if (nextLine.ToUpper().Contains("NETMODE"))
                 {
-                    netmode = SELParser2(nextLine, "NETMODE", "", "", 1, false, false);
+                    netmode = SELKeyParser(nextLine, "NETMODE", "", "", 1, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "NETMODE";
                     commishSettings.Add(new DeviceSettings("NETMODE", netmode, "String", thisFilesKey));
@@ -736,7 +736,7 @@ namespace WaveAnalytics
 
                 if (nextLine.ToUpper().Contains("GATEWAY"))
                 {
-                    defaultGateway = SELParser2(nextLine, "GATEWAY", "DEFAULTGATEWAY", "", 2, false, false);
+                    defaultGateway = SELKeyParser(nextLine, "GATEWAY", "DEFAULTGATEWAY", "", 2, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "DEFAULT_GATEWAY";
                     commishSettings.Add(new DeviceSettings("DEFAULT_GATEWAY", defaultGateway, "String", thisFilesKey));
@@ -793,12 +793,12 @@ namespace WaveAnalytics
                 {
                     if (nextLine.Contains("Local") || nextLine.Contains("local"))
                     {
-                        relayDate = SELParser2(nextLine, "Local", "local", "", 2, false, false);
+                        relayDate = SELKeyParser(nextLine, "Local", "local", "", 2, false, false);
                     }
 
                     if (nextLine.Contains("Offset") || nextLine.Contains("offset"))
                     {
-                        utcTimeSource = SELParser2(nextLine, "Offset", "offset", "NoSearch", 2, true, false);
+                        utcTimeSource = SELKeyParser(nextLine, "Offset", "offset", "NoSearch", 2, true, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "UTC_TIME_SETTING";
                         commishSettings.Add(new DeviceSettings("UTC_TIME_SETTING", utcTimeSource, "String", thisFilesKey));
@@ -807,7 +807,7 @@ namespace WaveAnalytics
 
                     if (nextLine.ToUpper().Contains("UTC"))
                     {
-                        relayUTCDate = SELParser2(nextLine, "UTC:", "", "", 1, false, false);
+                        relayUTCDate = SELKeyParser(nextLine, "UTC:", "", "", 1, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "RELAY_UTC_DATE";
                         commishSettings.Add(new DeviceSettings("RELAY_UTC_DATE", relayUTCDate, "String", thisFilesKey));
@@ -829,12 +829,12 @@ namespace WaveAnalytics
                 {
                     if (nextLine.Contains("Local") || nextLine.Contains("local"))
                     {
-                        relayTime = SELParser2(nextLine, "Local", "local", "", 2, false, false);
+                        relayTime = SELKeyParser(nextLine, "Local", "local", "", 2, false, false);
                     }
 
                     if (nextLine.ToUpper().Contains("UTC"))
                     {
-                        relayUTCTime = SELParser2(nextLine, "UTC:", "", "", 1, false, false);
+                        relayUTCTime = SELKeyParser(nextLine, "UTC:", "", "", 1, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "RELAY_UTC_TIME";
                         commishSettings.Add(new DeviceSettings("RELAY_UTC_TIME", relayUTCTime, "String", thisFilesKey));
@@ -850,7 +850,7 @@ namespace WaveAnalytics
             {
                 if (nextLine.Contains("Time Source") || nextLine.Contains("TimeSource"))
                 {
-                    timeSource = SELParser2(nextLine, "Source", "TimeSource", "", 2, false, false);
+                    timeSource = SELKeyParser(nextLine, "Source", "TimeSource", "", 2, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "TIME_SOURCE";
                     commishSettings.Add(new DeviceSettings("TIME_SOURCE", timeSource, "String", thisFilesKey));
@@ -861,7 +861,7 @@ namespace WaveAnalytics
                 {
                     if (nextLine.ToUpper().Contains("TIME QUALITY"))
                     {
-                        irigTimeQuality = SELParser2(nextLine, "Quality:", "QUALITY:", "", 2, false, false);
+                        irigTimeQuality = SELKeyParser(nextLine, "Quality:", "QUALITY:", "", 2, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "IRIG_TIME_QUALITY";
                         commishSettings.Add(new DeviceSettings("IRIG_TIME_QUALITY", irigTimeQuality, "String", thisFilesKey));
@@ -877,7 +877,7 @@ namespace WaveAnalytics
             {
                 if (nextLine.Contains("Class") || nextLine.Contains("ClockClass"))
                 {
-                    gpsClass = SELParser1(nextLine, ':');
+                    gpsClass = SELDelimiterParser(nextLine, ':');
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "GPS_CLASS";
                     commishSettings.Add(new DeviceSettings("GPS_CLASS", gpsClass, "String", thisFilesKey));
@@ -886,7 +886,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("Accuracy") || nextLine.Contains("ClockAccuracy"))
                 {
-                    gpsAccuarcy = SELParser1(nextLine, ':');
+                    gpsAccuarcy = SELDelimiterParser(nextLine, ':');
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "GPS_ACCURACY";
                     commishSettings.Add(new DeviceSettings("GPS_ACCURACY", gpsAccuarcy, "String", thisFilesKey));
@@ -1012,7 +1012,7 @@ namespace WaveAnalytics
             {
                 if (nextLine.Contains("RID") && nextLine.Contains("="))
                 {
-                    relayDeviceName = SELParser1(nextLine, '=');
+                    relayDeviceName = SELDelimiterParser(nextLine, '=');
                     if (relayDeviceName[0] == '"')
                     {
                         relayDeviceName = relayDeviceName.Substring(1, relayDeviceName.Length - 2);
@@ -1020,7 +1020,7 @@ namespace WaveAnalytics
                 }
                 if (nextLine.Contains("SID") && nextLine.Contains("="))
                 {
-                    relaySubstationName = SELParser1(nextLine, '=');
+                    relaySubstationName = SELDelimiterParser(nextLine, '=');
                     if (relaySubstationName[0] == '"')
                     {
                         relaySubstationName = relaySubstationName.Substring(1, relaySubstationName.Length - 2);
@@ -1062,7 +1062,7 @@ namespace WaveAnalytics
                 {
                     if (nextLine.Contains("="))
                     {
-                        relayFID = SELParser1(nextLine, '=');
+                        relayFID = SELDelimiterParser(nextLine, '=');
                         relayFID = relayFID.Substring(0, relayFID.IndexOf("\""));
                         relayManufactorer = relayFID.Substring(0, 3);
 
@@ -1125,7 +1125,7 @@ namespace WaveAnalytics
                 }
                 if (nextLine.Contains("BFID") && nextLine.Contains("="))
                 {
-                    relayDetails = SELParser1(nextLine, '=');
+                    relayDetails = SELDelimiterParser(nextLine, '=');
                     relayDetails = relayDetails.Substring(0, relayDetails.IndexOf('"'));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "RELAY_DETAILS";
@@ -1134,7 +1134,7 @@ namespace WaveAnalytics
                 }
                 if (nextLine.Contains("PARTNO") && nextLine.Contains("="))
                 {
-                    partNumber = SELParser1(nextLine, '=');
+                    partNumber = SELDelimiterParser(nextLine, '=');
                     partNumber = partNumber.Substring(0, partNumber.IndexOf('"'));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "PART_NUMBER";
@@ -1144,7 +1144,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("CID") && nextLine.Contains("="))
                 {
-                    cid = SELParser1(nextLine, '=');
+                    cid = SELDelimiterParser(nextLine, '=');
                     cid = cid.Substring(0, cid.IndexOf('"'));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "CID";
@@ -1154,7 +1154,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("CONFIG") && nextLine.Contains("="))
                 {
-                    config = SELParser1(nextLine, '=');
+                    config = SELDelimiterParser(nextLine, '=');
                     config = config.Substring(0, config.IndexOf('"'));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "CONFIG";
@@ -1164,7 +1164,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("configVersion") && nextLine.Contains("="))
                 {
-                    configVersion = SELParser1(nextLine, '=');
+                    configVersion = SELDelimiterParser(nextLine, '=');
                     configVersion = configVersion.Substring(0, configVersion.IndexOf('"'));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "CONFIG_VERSION";
@@ -1174,7 +1174,7 @@ namespace WaveAnalytics
 
                 if (nextLine.ToUpper().Contains("IEDNAME") && nextLine.Contains("="))
                 {
-                    iedName = SELParser1(nextLine, '=');
+                    iedName = SELDelimiterParser(nextLine, '=');
                     iedName = iedName.Substring(0, iedName.IndexOf('"'));
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "IED_NAME";
@@ -1193,7 +1193,7 @@ namespace WaveAnalytics
             {
                 if (nextLine.Contains("IP ADDRESS") || nextLine.Contains("IPADDRESS"))
                 {
-                    ipAddress = SELParser2(nextLine, "ADDRESS", "IPADDRESS", "", 2, false, false);
+                    ipAddress = SELKeyParser(nextLine, "ADDRESS", "IPADDRESS", "", 2, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "IP_ADDRESS";
                     commishSettings.Add(new DeviceSettings("IP_ADDRESS", ipAddress, "String", thisFilesKey));
@@ -1201,7 +1201,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("GATEWAY"))
                 {
-                    defaultGateway = SELParser2(nextLine, "GATEWAY", "DEFAULTGATEWAY", "", 2, false, false);
+                    defaultGateway = SELKeyParser(nextLine, "GATEWAY", "DEFAULTGATEWAY", "", 2, false, false);
 
                     String thisFilesKey = givenSubstationName + givenDeviceName + "DEFAULT_GATEWAY";
                     commishSettings.Add(new DeviceSettings("DEFAULT_GATEWAY", defaultGateway, "String", thisFilesKey));
@@ -1211,7 +1211,7 @@ namespace WaveAnalytics
                 {
                     if (macLocation == 0)
                     {
-                        macAddress = SELParser2(nextLine.ToUpper(), "ADDRESS", "MAC:", "", 2, false, false);
+                        macAddress = SELKeyParser(nextLine.ToUpper(), "ADDRESS", "MAC:", "", 2, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "MAC_ADDRESS";
                         commishSettings.Add(new DeviceSettings("MAC_ADDRESS", macAddress, "String", thisFilesKey));
@@ -1219,7 +1219,7 @@ namespace WaveAnalytics
 
                     if (macLocation == 1)
                     {
-                        macAddress2 = SELParser2(nextLine.ToUpper(), "ADDRESS", "MAC:", "", 2, false, false);
+                        macAddress2 = SELKeyParser(nextLine.ToUpper(), "ADDRESS", "MAC:", "", 2, false, false);
 
                         String thisFilesKey = givenSubstationName + givenDeviceName + "MAC_ADDRESS_2";
                         commishSettings.Add(new DeviceSettings("MAC_ADDRESS_2", macAddress2, "String", thisFilesKey));
@@ -1230,7 +1230,7 @@ namespace WaveAnalytics
 
                 if (nextLine.Contains("Time Source"))
                 {
-                    timeSource = SELParser1(nextLine, ':');
+                    timeSource = SELDelimiterParser(nextLine, ':');
                     timeSource = timeSource.Replace("\"", string.Empty);
                     timeSource = timeSource.Trim();
 
@@ -1286,22 +1286,22 @@ namespace WaveAnalytics
                 {
                     if(nextLine.Contains('='))
                     {
-                        relaySubstationName = SELParser1(nextLine, '=');
+                        relaySubstationName = SELDelimiterParser(nextLine, '=');
                     }
                     else if(nextLine.Contains(':'))
                     {
-                        relaySubstationName = SELParser1(nextLine, ':');
+                        relaySubstationName = SELDelimiterParser(nextLine, ':');
                     }
                 }
                 else if (nextLine.Contains("DID"))
                 {
                     if (nextLine.Contains('='))
                     {
-                        relayDeviceName = SELParser1(nextLine, '=');
+                        relayDeviceName = SELDelimiterParser(nextLine, '=');
                     }
                     else if (nextLine.Contains(':'))
                     {
-                        relayDeviceName = SELParser1(nextLine, ':');
+                        relayDeviceName = SELDelimiterParser(nextLine, ':');
                     }
                 }
                 else if (nextLine.Contains("TIME_SRC"))
@@ -1386,11 +1386,11 @@ namespace WaveAnalytics
             {
                 if (nextLine.Contains("="))
                 {
-                    relayTime = SELParser1(nextLine, '=');
+                    relayTime = SELDelimiterParser(nextLine, '=');
                 }
                 else if (nextLine.Contains(":"))
                 {
-                    relayTime = SELParser1(nextLine, ':');
+                    relayTime = SELDelimiterParser(nextLine, ':');
                 }
             }
         }
@@ -1401,11 +1401,11 @@ namespace WaveAnalytics
             {
                 if (nextLine.Contains("="))
                 {
-                    relayDate = SELParser1(nextLine, '=');
+                    relayDate = SELDelimiterParser(nextLine, '=');
                 }
                 else if (nextLine.Contains(":"))
                 {
-                    relayDate = SELParser1(nextLine, ':');
+                    relayDate = SELDelimiterParser(nextLine, ':');
                 }
             }
         }

@@ -522,7 +522,7 @@ namespace WaveAnalytics
             {
                 if (eachLine.ToUpper().Contains("PMV01"))
                 {
-                    String value = SELParser2(eachLine, "=", "", "", 1, false, true);
+                    String value = SELKeyParser(eachLine, "=", "", "", 1, false, true);
                     nodes.Add(new Node("PMV01", value, "MET_PMV", "CELSIUS"));
                 }
             }

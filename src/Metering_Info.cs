@@ -937,7 +937,7 @@ namespace WaveAnalytics
                     if (fullCommand[x].ToUpper().Contains("FUNDAMENTAL"))
                     {
 
-                        winding = SELParser1(fullCommand[x], ':');
+                        winding = SELDelimiterParser(fullCommand[x], ':');
                     }
                 }
 
@@ -1123,7 +1123,7 @@ namespace WaveAnalytics
 
                     if (fullCommand[x].ToUpper().Contains("SECONDARY"))
                     {
-                        winding_Secondary = SELParser1(fullCommand[x], ':');
+                        winding_Secondary = SELDelimiterParser(fullCommand[x], ':');
                     }
                 }
 

@@ -8,7 +8,7 @@ namespace WaveAnalytics
     class SELParsers
     {
         //Retrieve the text after the first delimiter of the line
-        protected string SELParser1(string line, char delimiter)
+        protected string SELDelimiterParser(string line, char delimiter)
         {
             int index = line.IndexOf(delimiter);
             if (index == -1)
@@ -19,7 +19,7 @@ namespace WaveAnalytics
         }
 
         //Retrieve the value that follows key1 (or key2 when numberOfKeys is 2): one word, or with multiWord the text up to stopKey
-        protected string SELParser2(string line, string key1, string key2, string stopKey, int numberOfKeys, bool multiWord, bool firstOccurrence = false)
+        protected string SELKeyParser(string line, string key1, string key2, string stopKey, int numberOfKeys, bool multiWord, bool firstOccurrence = false)
         {
             string key = key1;
             if (numberOfKeys == 2 && (key1 == "" || line.IndexOf(key1, StringComparison.Ordinal) == -1))
