@@ -2559,15 +2559,15 @@ namespace WaveAnalytics
                     {
                         File.Delete(headingSysLogFile);
                     }
-                    using (TextWriter productFileABBMeter = new StreamWriter(headingSysLogFile))
+                    using (TextWriter productFileSyslog = new StreamWriter(headingSysLogFile))
                     {
-                        productFileABBMeter.WriteLine(headingSyslog);
+                        productFileSyslog.WriteLine(headingSyslog);
                         foreach (SyslogParser parsedLog in syslogMessages)
                         {
                             for (int i = 0; i < parsedLog.GetAlarmCount(); i++)
                             {
                                 String tempMessage = parsedLog.GetSyslogMessage(i);
-                                productFileABBMeter.WriteLine(tempMessage);
+                                productFileSyslog.WriteLine(tempMessage);
                             }
                         }
                     }

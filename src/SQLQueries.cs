@@ -25,7 +25,7 @@ namespace WaveAnalytics
             string serverName = "";
             string userID = "";
             string password = "";
-            string password2 = "";
+            string encryptedPassword = "";
             string pwfilepath = "";
             string database = "";
             string passphrase = Environment.GetEnvironmentVariable("WA_SQL_PASSPHRASE") ?? "PLACEHOLDER_PASSPHRASE";
@@ -33,42 +33,42 @@ namespace WaveAnalytics
             foreach (string line in lines)
             {
                 if (!line.Contains('[') && line.Contains('=')){
-                    string val = line.Substring(0, line.LastIndexOf('='));
-                    string key = line.Substring(line.LastIndexOf('=') + 1);
+                    string name = line.Substring(0, line.LastIndexOf('='));
+                    string value = line.Substring(line.LastIndexOf('=') + 1);
 
-                    if (val == "ServerName")
+                    if (name == "ServerName")
                     {
-                        serverName = key;
+                        serverName = value;
                     }
-                    else if (val == "UserID")
+                    else if (name == "UserID")
                     {
-                        userID = key;
+                        userID = value;
                     }
-                    else if (val == "Password")
+                    else if (name == "Password")
                     {
                         pwfilepath = Directory.GetCurrentDirectory() + "/WA_PW.txt";
                         if (File.Exists(pwfilepath))
                         {
-                            password2 = File.ReadAllText(pwfilepath);
-                            if (password2 == key)
+                            encryptedPassword = File.ReadAllText(pwfilepath);
+                            if (encryptedPassword == value)
                             {
-                                password = Security.DecryptStringAES(key, passphrase);
+                                password = Security.DecryptStringAES(value, passphrase);
                             }
                             else
                             {
-                                password = key;
-                                password2 = Security.EncryptStringAES(key, passphrase);
+                                password = value;
+                                encryptedPassword = Security.EncryptStringAES(value, passphrase);
                             }
                         }
                         else
                         {
-                            password = key;
-                            password2 = Security.EncryptStringAES(key, passphrase);
+                            password = value;
+                            encryptedPassword = Security.EncryptStringAES(value, passphrase);
                         }
                     }
-                    else if (val == "Database")
+                    else if (name == "Database")
                     {
-                        database = key;
+                        database = value;
                     }
                 }
             }
@@ -80,10 +80,10 @@ namespace WaveAnalytics
             keylist.Add("[SQL Settings]");
             keylist.Add("ServerName=" + serverName);
             keylist.Add("UserID=" + userID);
-            keylist.Add("Password=" + password2);
+            keylist.Add("Password=" + encryptedPassword);
             keylist.Add("Database=" + database);
             System.IO.File.WriteAllLines(SQLSettingsPath, keylist);
-            File.WriteAllText(Directory.GetCurrentDirectory() + "/WA_PW.txt", password2);
+            File.WriteAllText(Directory.GetCurrentDirectory() + "/WA_PW.txt", encryptedPassword);
             
             return;
         }
