@@ -52,8 +52,7 @@ namespace WaveAnalytics
         //Checks to see if this successful connection is the most current. Update the connection date and time.
         public void SetLatestSuccessTime(long filetime, string sfiletime)
         {
-            long checkVal = 0;
-            checkVal = TimeConversions.GetUNIXTime(this.newestSuccessDateTime);
+            long checkVal = TimeConversions.GetUNIXTime(this.newestSuccessDateTime);
 
             if (filetime > checkVal)
             {
@@ -67,8 +66,7 @@ namespace WaveAnalytics
         //Checks to see if this failed connection is the most current. Update the connectino date and time.
         public void SetLatestFailedTime(long filetime, string sfiletime)
         {
-            long checkVal = 0;
-            checkVal = TimeConversions.GetUNIXTime(this.newestFailedDateTime);
+            long checkVal = TimeConversions.GetUNIXTime(this.newestFailedDateTime);
 
             if (filetime > checkVal)
             {

@@ -137,8 +137,7 @@ namespace WaveAnalytics
                                         string secondDT = lineSplit[1] + " " + lineSplit[2];
                                         long unixtimeFirst = TimeConversions.GetUNIXTime(firstDT);
                                         diference = TimeConversions.GetUNIXTime(secondDT) - unixtimeFirst;
-                                        var tempDia = (decimal)(myInterval * 60);
-                                        if (diference >= tempDia)
+                                        if (diference >= myInterval * 60)
                                         {
                                             intervalCount++;
 
@@ -1277,13 +1276,11 @@ namespace WaveAnalytics
 
                         using (TextWriter productFile = new StreamWriter(filenameHealth))
                         {
-                            HashSet<String> possibleDuplicate = new HashSet<string>();
                             productFile.WriteLine(headingHealth);
                             foreach (String line in deviceHealth)
                             {
                                 productFile.WriteLine(line);
                             }
-                            possibleDuplicate.Clear();
                         }
 
                     }

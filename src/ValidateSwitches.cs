@@ -7,7 +7,7 @@ namespace WaveAnalytics
         // Hanles port stats.
         private class PortStats
         {
-            private int portNumber = new int();
+            private int portNumber = 0;
             private string portID = "";
             private string portMediaType = "";
             private string portState = "";
@@ -145,7 +145,7 @@ namespace WaveAnalytics
 
         private class PTPStats
         {
-            private int portNumber = new int();
+            private int portNumber = 0;
             private string portState = "";
             private string portStatus = "";
             private string portHealth = "";

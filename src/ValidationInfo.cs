@@ -2,7 +2,7 @@ namespace WaveAnalytics
 {
     class ValidationInfo
     {
-        public int fileCount = new int();
+        public int fileCount = 0;
         public string configStationName = "";
         public string configDeviceName = "";
         public string IPaddress = "";
