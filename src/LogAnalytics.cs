@@ -1394,93 +1394,93 @@ namespace WaveAnalytics
                             productFile_COM87L.WriteLine(heading_COM87L);
                         }
 
-                        String filenameLines = "CPU_DATE";
-                        filenameLines += ",CPU_TIME";
-                        filenameLines += ",RELAY_DATE";
-                        filenameLines += ",RELAY_TIME";
-                        filenameLines += ",SUBSTATION_NAME";
-                        filenameLines += ",FIELD_DEVICE_DESIGNATION";
-                        filenameLines += ",iaRMS";
-                        filenameLines += ",iaMag";
-                        filenameLines += ",iaPH";
-                        filenameLines += ",ibRMS";
-                        filenameLines += ",ibMag";
-                        filenameLines += ",ibPH";
-                        filenameLines += ",icRMS";
-                        filenameLines += ",icMag";
-                        filenameLines += ",icPH";
-                        filenameLines += ",inMag";
-                        filenameLines += ",inPH";
-                        filenameLines += ",vaRMS";
-                        filenameLines += ",vaMag";
-                        filenameLines += ",vaPH";
-                        filenameLines += ",vbRMS";
-                        filenameLines += ",vbMag";
-                        filenameLines += ",vbPH";
-                        filenameLines += ",vcRMS";
-                        filenameLines += ",vcMag";
-                        filenameLines += ",vcPH";
-                        filenameLines += ",mwA";
-                        filenameLines += ",mwB";
-                        filenameLines += ",mwC";
-                        filenameLines += ",mw3P";
-                        filenameLines += ",mvarA";
-                        filenameLines += ",mvarB";
-                        filenameLines += ",mvarC";
-                        filenameLines += ",mvar3P";
-                        filenameLines += ",mvaA";
-                        filenameLines += ",mvaB";
-                        filenameLines += ",mvaC";
-                        filenameLines += ",mva3P";
-                        filenameLines += ",PF_A";
-                        filenameLines += ",PF_B";
-                        filenameLines += ",PF_C";
-                        filenameLines += ",PF_3P";
-                        filenameLines += ",LocalTerminal_iaMag";
-                        filenameLines += ",LocalTerminal_iaPH";
-                        filenameLines += ",LocalTerminal_ibMag";
-                        filenameLines += ",LocalTerminal_ibPH";
-                        filenameLines += ",LocalTerminal_icMag";
-                        filenameLines += ",LocalTerminal_icPH";
-                        filenameLines += ",LocalTerminal_i1Mag";
-                        filenameLines += ",LocalTerminal_i1PH";
-                        filenameLines += ",LocalTerminal_threei2Mag";
-                        filenameLines += ",LocalTerminal_threei2PH";
-                        filenameLines += ",LocalTerminal_threei0Mag";
-                        filenameLines += ",LocalTerminal_threei0PH";
-                        filenameLines += ",RemoteTerminal_iaMag";
-                        filenameLines += ",RemoteTerminal_iaPH";
-                        filenameLines += ",RemoteTerminal_ibMag";
-                        filenameLines += ",RemoteTerminal_ibPH";
-                        filenameLines += ",RemoteTerminal_icMag";
-                        filenameLines += ",RemoteTerminal_icPH";
-                        filenameLines += ",RemoteTerminal_i1Mag";
-                        filenameLines += ",RemoteTerminal_i1PH";
-                        filenameLines += ",RemoteTerminal_threei2Mag";
-                        filenameLines += ",RemoteTerminal_threei2PH";
-                        filenameLines += ",RemoteTerminal_threei0Mag";
-                        filenameLines += ",RemoteTerminal_threei0PH";
-                        filenameLines += ",Differential_iaMag";
-                        filenameLines += ",Differential_iaPH";
-                        filenameLines += ",Differential_ibMag";
-                        filenameLines += ",Differential_ibPH";
-                        filenameLines += ",Differential_icMag";
-                        filenameLines += ",Differential_icPH";
-                        filenameLines += ",Differential_threei2Mag";
-                        filenameLines += ",Differential_threei2PH";
-                        filenameLines += ",Differential_threei0Mag";
-                        filenameLines += ",Differential_threei0PH";
-                        filenameLines += ",i1Mag";
-                        filenameLines += ",i1PH";
-                        filenameLines += ",3I2Mag";
-                        filenameLines += ",3I2PH";
-                        filenameLines += ",v1Mag";
-                        filenameLines += ",v1PH";
-                        filenameLines += ",3V2Mag";
-                        filenameLines += ",3V2PH";
-                        filenameLines += ",3V0Mag";
-                        filenameLines += ",3V0PH";
-                        filenameLines += ",Freq";
+                        String heading_Lines = "CPU_DATE";
+                        heading_Lines += ",CPU_TIME";
+                        heading_Lines += ",RELAY_DATE";
+                        heading_Lines += ",RELAY_TIME";
+                        heading_Lines += ",SUBSTATION_NAME";
+                        heading_Lines += ",FIELD_DEVICE_DESIGNATION";
+                        heading_Lines += ",iaRMS";
+                        heading_Lines += ",iaMag";
+                        heading_Lines += ",iaPH";
+                        heading_Lines += ",ibRMS";
+                        heading_Lines += ",ibMag";
+                        heading_Lines += ",ibPH";
+                        heading_Lines += ",icRMS";
+                        heading_Lines += ",icMag";
+                        heading_Lines += ",icPH";
+                        heading_Lines += ",inMag";
+                        heading_Lines += ",inPH";
+                        heading_Lines += ",vaRMS";
+                        heading_Lines += ",vaMag";
+                        heading_Lines += ",vaPH";
+                        heading_Lines += ",vbRMS";
+                        heading_Lines += ",vbMag";
+                        heading_Lines += ",vbPH";
+                        heading_Lines += ",vcRMS";
+                        heading_Lines += ",vcMag";
+                        heading_Lines += ",vcPH";
+                        heading_Lines += ",mwA";
+                        heading_Lines += ",mwB";
+                        heading_Lines += ",mwC";
+                        heading_Lines += ",mw3P";
+                        heading_Lines += ",mvarA";
+                        heading_Lines += ",mvarB";
+                        heading_Lines += ",mvarC";
+                        heading_Lines += ",mvar3P";
+                        heading_Lines += ",mvaA";
+                        heading_Lines += ",mvaB";
+                        heading_Lines += ",mvaC";
+                        heading_Lines += ",mva3P";
+                        heading_Lines += ",PF_A";
+                        heading_Lines += ",PF_B";
+                        heading_Lines += ",PF_C";
+                        heading_Lines += ",PF_3P";
+                        heading_Lines += ",LocalTerminal_iaMag";
+                        heading_Lines += ",LocalTerminal_iaPH";
+                        heading_Lines += ",LocalTerminal_ibMag";
+                        heading_Lines += ",LocalTerminal_ibPH";
+                        heading_Lines += ",LocalTerminal_icMag";
+                        heading_Lines += ",LocalTerminal_icPH";
+                        heading_Lines += ",LocalTerminal_i1Mag";
+                        heading_Lines += ",LocalTerminal_i1PH";
+                        heading_Lines += ",LocalTerminal_threei2Mag";
+                        heading_Lines += ",LocalTerminal_threei2PH";
+                        heading_Lines += ",LocalTerminal_threei0Mag";
+                        heading_Lines += ",LocalTerminal_threei0PH";
+                        heading_Lines += ",RemoteTerminal_iaMag";
+                        heading_Lines += ",RemoteTerminal_iaPH";
+                        heading_Lines += ",RemoteTerminal_ibMag";
+                        heading_Lines += ",RemoteTerminal_ibPH";
+                        heading_Lines += ",RemoteTerminal_icMag";
+                        heading_Lines += ",RemoteTerminal_icPH";
+                        heading_Lines += ",RemoteTerminal_i1Mag";
+                        heading_Lines += ",RemoteTerminal_i1PH";
+                        heading_Lines += ",RemoteTerminal_threei2Mag";
+                        heading_Lines += ",RemoteTerminal_threei2PH";
+                        heading_Lines += ",RemoteTerminal_threei0Mag";
+                        heading_Lines += ",RemoteTerminal_threei0PH";
+                        heading_Lines += ",Differential_iaMag";
+                        heading_Lines += ",Differential_iaPH";
+                        heading_Lines += ",Differential_ibMag";
+                        heading_Lines += ",Differential_ibPH";
+                        heading_Lines += ",Differential_icMag";
+                        heading_Lines += ",Differential_icPH";
+                        heading_Lines += ",Differential_threei2Mag";
+                        heading_Lines += ",Differential_threei2PH";
+                        heading_Lines += ",Differential_threei0Mag";
+                        heading_Lines += ",Differential_threei0PH";
+                        heading_Lines += ",i1Mag";
+                        heading_Lines += ",i1PH";
+                        heading_Lines += ",3I2Mag";
+                        heading_Lines += ",3I2PH";
+                        heading_Lines += ",v1Mag";
+                        heading_Lines += ",v1PH";
+                        heading_Lines += ",3V2Mag";
+                        heading_Lines += ",3V2PH";
+                        heading_Lines += ",3V0Mag";
+                        heading_Lines += ",3V0PH";
+                        heading_Lines += ",Freq";
                         String filenameLineSummary = outputDirectory + "/DATA-DIODE-SEL-METERING-FILE.CSV";
                         TextWriter productFile_LINES = null;
                         if (isUsed_METER)
@@ -1490,55 +1490,55 @@ namespace WaveAnalytics
                                 File.Delete(filenameLineSummary);
                             }
                             productFile_LINES = new StreamWriter(filenameLineSummary);
-                            productFile_LINES.WriteLine(filenameLines);
+                            productFile_LINES.WriteLine(heading_Lines);
                         }
 
-                        String headingBreakerDif = "CPU_DATE";
-                        headingBreakerDif += ",CPU_TIME";
-                        headingBreakerDif += ",RELAY_DATE";
-                        headingBreakerDif += ",RELAY_TIME";
-                        headingBreakerDif += ",SUBSTATION_NAME";
-                        headingBreakerDif += ",DEVICE_NAME";
-                        headingBreakerDif += ",TERMINAL";
-                        headingBreakerDif += ",PHASE_MAGNITUDE";
-                        headingBreakerDif += ",PHASE_ANGLE";
-                        headingBreakerDif += ",UNIT";
-                        headingBreakerDif += ",STATUS";
-                        String filenameBreakerDif = outputDirectory + "/DATA-DIODE-SEL-BUS-DIFFERENTIAL-METERING-FILE.CSV";
+                        String headingBusDif = "CPU_DATE";
+                        headingBusDif += ",CPU_TIME";
+                        headingBusDif += ",RELAY_DATE";
+                        headingBusDif += ",RELAY_TIME";
+                        headingBusDif += ",SUBSTATION_NAME";
+                        headingBusDif += ",DEVICE_NAME";
+                        headingBusDif += ",TERMINAL";
+                        headingBusDif += ",PHASE_MAGNITUDE";
+                        headingBusDif += ",PHASE_ANGLE";
+                        headingBusDif += ",UNIT";
+                        headingBusDif += ",STATUS";
+                        String filenameBusDif = outputDirectory + "/DATA-DIODE-SEL-BUS-DIFFERENTIAL-METERING-FILE.CSV";
                         TextWriter productFile_BMT = null;
                         if (isUsed_BMT)
                         {
-                            if (File.Exists(filenameBreakerDif))
+                            if (File.Exists(filenameBusDif))
                             {
-                                File.Delete(filenameBreakerDif);
+                                File.Delete(filenameBusDif);
                             }
 
-                            productFile_BMT = new StreamWriter(filenameBreakerDif);
+                            productFile_BMT = new StreamWriter(filenameBusDif);
 
-                            productFile_BMT.WriteLine(headingBreakerDif);
+                            productFile_BMT.WriteLine(headingBusDif);
                         }
 
-                        String headingBreakerDifMet = "CPU_DATE";
-                        headingBreakerDifMet += ",CPU_TIME";
-                        headingBreakerDifMet += ",RELAY_DATE";
-                        headingBreakerDifMet += ",RELAY_TIME";
-                        headingBreakerDifMet += ",SUBSTATION_NAME";
-                        headingBreakerDifMet += ",DEVICE_NAME";
-                        headingBreakerDifMet += ",ZONE";
-                        headingBreakerDifMet += ",OPERATE_CURRENTS";
-                        headingBreakerDifMet += ",RESTRAINT CURRENTS";
-                        String filenameBreakerDifMet = outputDirectory + "/DATA-DIODE-SEL-BUS-DIFFERENTIAL-METDIF-FILE.CSV";
+                        String headingBusDifMet = "CPU_DATE";
+                        headingBusDifMet += ",CPU_TIME";
+                        headingBusDifMet += ",RELAY_DATE";
+                        headingBusDifMet += ",RELAY_TIME";
+                        headingBusDifMet += ",SUBSTATION_NAME";
+                        headingBusDifMet += ",DEVICE_NAME";
+                        headingBusDifMet += ",ZONE";
+                        headingBusDifMet += ",OPERATE_CURRENTS";
+                        headingBusDifMet += ",RESTRAINT CURRENTS";
+                        String filenameBusDifMet = outputDirectory + "/DATA-DIODE-SEL-BUS-DIFFERENTIAL-METDIF-FILE.CSV";
                         TextWriter productFile_BMD = null;
                         if (isUsed_BMD)
                         {
-                            if (File.Exists(filenameBreakerDifMet))
+                            if (File.Exists(filenameBusDifMet))
                             {
-                                File.Delete(filenameBreakerDifMet);
+                                File.Delete(filenameBusDifMet);
                             }
 
-                            productFile_BMD = new StreamWriter(filenameBreakerDifMet);
+                            productFile_BMD = new StreamWriter(filenameBusDifMet);
 
-                            productFile_BMD.WriteLine(headingBreakerDifMet);
+                            productFile_BMD.WriteLine(headingBusDifMet);
                         }
 
                         String heading_PhaseToPhase = "CPU_DATE";

@@ -680,7 +680,7 @@ namespace WaveAnalytics
             InitializeIntArray(ref realEnergySupplyCount);
             InitializeDoubleArray(ref realEnergySupplyMag);
 
-            // used to hold data from one line to another while looping through columns
+            // used to hold data from one line to another while looping through lines
             string primaryKey;
             string ledNumber = "";
             string ledValue = "";
@@ -696,8 +696,8 @@ namespace WaveAnalytics
             string switchOpLast = "";
             string switchInstance = "";
 
-            string[] columns = File.ReadAllLines(filename);
-            foreach (string s in columns)
+            string[] lines = File.ReadAllLines(filename);
+            foreach (string s in lines)
             {
                 string[] cols = s.Split(',');
                 string signalName = cols[0];
