@@ -1,5 +1,5 @@
 // SQL Server stand-in: SQL Server cannot be had on this machine, so these classes take the place of the
-// System.Data.SqlClient package with only the members that SQL_Queries.cs calls. They hand the work to
+// System.Data.SqlClient package with only the members that SQLQueries.cs calls. They hand the work to
 // Microsoft.Data.Sqlite: the connection string's Server is the path of a SQLite file (see Wavebase.sql), and each
 // query runs as written but for the three-part prefix "Wavebase.dbo.", which SQLite cannot parse.
 using System;

@@ -1,4 +1,4 @@
--- Wavebase tables for the SQL Server stand-in: the 22 DD_ tables with the columns that SQL_Queries.cs reads, all text.
+-- Wavebase tables for the SQL Server stand-in: the 22 DD_ tables with the columns that SQLQueries.cs reads, all text.
 -- Make a stand-in database with: sqlite3 wavebase.db < Wavebase.sql
 CREATE TABLE DD_SEL_Commish_Settings (WAVEWIN_SUBSTATION_NAME TEXT, WAVEWIN_DEVICE_NAME TEXT, SETTING_NAME TEXT, SETTING_VALUE TEXT, CPU_DATE TEXT, CPU_TIME TEXT);
 CREATE TABLE DD_SEL_Port_Settings (WAVEWIN_SUBSTATION_NAME TEXT, WAVEWIN_DEVICE_NAME TEXT, PORT_NUMBER TEXT, PORT_NAME TEXT, PORT_VALUE TEXT, CPU_DATE TEXT, CPU_TIME TEXT);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace WaveAnalytics.Tests
 {
-    // Job 11 through the SQL Server stand-in: WA_SQL_Settings.INI in the working directory names a SQLite Wavebase
+    // Change-only output through the SQL Server stand-in: WA_SQL_Settings.INI in the working directory names a SQLite Wavebase
     public class ChangeOnlyOutputTests
     {
         private const string Passphrase = "PLACEHOLDER_PASSPHRASE";
