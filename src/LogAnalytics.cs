@@ -2166,15 +2166,15 @@ namespace WaveAnalytics
                         headingABBMeter += ",V1_MAG";
                         headingABBMeter += ",V2_MAG";
                         headingABBMeter += ",3V0_MAG";
-                        String headingABBMeterFile = outputDirectory + "/DATA-DIODE-ABB-METERING-FILE.CSV";
+                        String filenameABBMeter = outputDirectory + "/DATA-DIODE-ABB-METERING-FILE.CSV";
                         TextWriter productFileABBMeter = null;
                         if (isUsed_PHASEMETER)
                         {
-                            if (File.Exists(headingABBMeterFile))
+                            if (File.Exists(filenameABBMeter))
                             {
-                                File.Delete(headingABBMeterFile);
+                                File.Delete(filenameABBMeter);
                             }
-                            productFileABBMeter = new StreamWriter(headingABBMeterFile);
+                            productFileABBMeter = new StreamWriter(filenameABBMeter);
                             productFileABBMeter.WriteLine(headingABBMeter);
                         }
 
@@ -2191,15 +2191,15 @@ namespace WaveAnalytics
                         headingABBPowerSystem += ",3P_ReactivePower";
                         headingABBPowerSystem += ",3P_ApparentPower";
                         headingABBPowerSystem += ",Frequency";
-                        String headingABBPowerSystemFile = outputDirectory + "/DATA-DIODE-ABB-POWER-SYSTEM-MEASUREMENTS-FILE.CSV";
+                        String filenameABBPowerSystem = outputDirectory + "/DATA-DIODE-ABB-POWER-SYSTEM-MEASUREMENTS-FILE.CSV";
                         TextWriter productFileABBPowerSystem = null;
                         if (isUsed_POWERSYS)
                         {
-                            if (File.Exists(headingABBPowerSystemFile))
+                            if (File.Exists(filenameABBPowerSystem))
                             {
-                                File.Delete(headingABBPowerSystemFile);
+                                File.Delete(filenameABBPowerSystem);
                             }
-                            productFileABBPowerSystem = new StreamWriter(headingABBPowerSystemFile);
+                            productFileABBPowerSystem = new StreamWriter(filenameABBPowerSystem);
                             productFileABBPowerSystem.WriteLine(headingABBPowerSystem);
                         }
 
@@ -2551,12 +2551,12 @@ namespace WaveAnalytics
                     headingSyslog += ",ALARM_SEVERITY";
                     headingSyslog += ",ALARM_FACILITY";
                     headingSyslog += ",ALARM_MESSAGE";
-                    String headingSysLogFile = outputDirectory + "/DATA-DIODE-SYSLOG-ALARM-REPORT.CSV";
-                    if (File.Exists(headingSysLogFile))
+                    String filenameSyslog = outputDirectory + "/DATA-DIODE-SYSLOG-ALARM-REPORT.CSV";
+                    if (File.Exists(filenameSyslog))
                     {
-                        File.Delete(headingSysLogFile);
+                        File.Delete(filenameSyslog);
                     }
-                    using (TextWriter productFileSyslog = new StreamWriter(headingSysLogFile))
+                    using (TextWriter productFileSyslog = new StreamWriter(filenameSyslog))
                     {
                         productFileSyslog.WriteLine(headingSyslog);
                         foreach (SyslogParser parsedLog in syslogMessages)
