@@ -1013,7 +1013,7 @@ namespace WaveAnalytics {
                                         ouputNodes.Add(this.cpuDate + "," + this.cpuTime + "," + relayDate + "," + generalCommishInfo.GetTime() + "," + givenSubstationName + "," + givenDeviceName + "," + generalSELSettings.GetWordbit(i) + "," + generalSELSettings.GetWordbitValue(i));
                                     }
                                 } else {
-                                    Double diff = 0.05 * dVal;
+                                    Double diff = Math.Abs(0.05 * dVal);
                                     if ((dNewVal >= (dVal + diff)) || (dNewVal <= (dVal - diff)))
                                         ouputNodes.Add(this.cpuDate + "," + this.cpuTime + "," + relayDate + "," + generalCommishInfo.GetTime() + "," + givenSubstationName + "," + givenDeviceName + "," + generalSELSettings.GetWordbit(i) + "," + generalSELSettings.GetWordbitValue(i));
                                 }

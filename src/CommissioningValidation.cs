@@ -461,12 +461,12 @@ namespace WaveAnalytics
 
         void ReadCFCConfig(string configFile)
         {
-            System.IO.StreamReader file = new System.IO.StreamReader(configFile);
+            using System.IO.StreamReader file = new System.IO.StreamReader(configFile);
             string line;
 
             while ((line = file.ReadLine()) != null)
             {
-                if(line.Length > 0 && line[0] != ';')
+                if(line.Length > 0 && (line[0] != ';' || line.Count(c => c == ',') >= 5))     // ';' before a device's fields disables it
                 {
                     string[] lineFields = line.Split(',');
                     ValidationInfo newDevice = new ValidationInfo();
@@ -500,7 +500,7 @@ namespace WaveAnalytics
 
         void ReadWWConfig(string configFile)
         {
-            System.IO.StreamReader file = new System.IO.StreamReader(configFile);
+            using System.IO.StreamReader file = new System.IO.StreamReader(configFile);
             string line;
 
             while ((line = file.ReadLine()) != null)

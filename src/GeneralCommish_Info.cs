@@ -1331,7 +1331,7 @@ namespace WaveAnalytics
                                 }
                                 else if (modLine[m] == ' ')
                                 {
-                                    modLine = modLine.Remove(m, 1);
+                                    modLine = modLine.Remove(m--, 1);
                                 }
                             }
                             for (int n = x; n > 0; n--)

@@ -10,6 +10,7 @@ namespace WaveAnalytics
         List<Node> nodes = new List<Node>();
         List<String> errorLog = new List<string>();
         HashSet<string> uniqueNodes = new HashSet<string>();
+        Node lastNode = null;
 
         #region nested class
         private class Node
@@ -144,7 +145,7 @@ namespace WaveAnalytics
                                             }
                                             if (temp1[y] == ' ')
                                             {
-                                                temp1 = temp1.Remove(y, 1);
+                                                temp1 = temp1.Remove(y--, 1);
                                             }
                                         }
 
@@ -228,7 +229,7 @@ namespace WaveAnalytics
                             if (otherLine)
                             {
                                 String modifiedLine = eachLine.Trim();
-                                this.nodes[this.nodes.Count - 1].ExtendValue(modifiedLine);
+                                lastNode?.ExtendValue(modifiedLine);
                                 otherLine = true;
                             }
                         }
@@ -293,7 +294,7 @@ namespace WaveAnalytics
                                             }
                                             if (temp1[y] == ' ')
                                             {
-                                                temp1 = temp1.Remove(y, 1);
+                                                temp1 = temp1.Remove(y--, 1);
                                             }
                                         }
 
@@ -342,7 +343,7 @@ namespace WaveAnalytics
                             if (twoSubStr && !eachLine.Contains(":="))
                             {
                                 String modifiedLine = eachLine.Trim();
-                                this.nodes[this.nodes.Count - 1].ExtendValue(modifiedLine);
+                                lastNode?.ExtendValue(modifiedLine);
                                 if (eachLine[eachLine.Length - 1] == '\\')
                                 {
 
@@ -417,7 +418,7 @@ namespace WaveAnalytics
 
 
                             modifiedLine = modifiedLine.Replace("#", "");
-                            this.nodes[this.nodes.Count - 1].ExtendValue(modifiedLine);
+                            lastNode?.ExtendValue(modifiedLine);
 
                             if (eachLine[eachLine.Length - 1] == '\\')
                             {
@@ -489,7 +490,7 @@ namespace WaveAnalytics
                             }
 
                             modifiedLine = modifiedLine.Replace("#", "");
-                            this.nodes[this.nodes.Count - 1].ExtendValue(modifiedLine);
+                            lastNode?.ExtendValue(modifiedLine);
 
                             if (eachLine[eachLine.Length - 1] == '\\')
                             {
@@ -652,7 +653,7 @@ namespace WaveAnalytics
                                             }
                                             if (temp1[y] == ' ')
                                             {
-                                                temp1 = temp1.Remove(y, 1);
+                                                temp1 = temp1.Remove(y--, 1);
                                             }
                                         }
 
@@ -691,7 +692,7 @@ namespace WaveAnalytics
                             if (otherLine)
                             {
                                 String modifiedLine = eachLine.Trim();
-                                this.nodes[this.nodes.Count - 1].ExtendValue(modifiedLine);
+                                lastNode?.ExtendValue(modifiedLine);
                                 otherLine = true;
                             }
                         }
@@ -738,12 +739,14 @@ namespace WaveAnalytics
             oneValue = column.Substring(column.IndexOf(":=") + 2);
             oneColumn = oneColumn.Trim();
             oneValue = oneValue.Trim();
+            lastNode = null;
             if (oneColumn.Length > 0 && oneValue.Length > 0)
             {
                 var generalSetting = oneColumn;
                 if (this.uniqueNodes.Add(generalSetting))
                 {
-                    this.nodes.Add(new Node(oneColumn, oneValue, header, unit));
+                    lastNode = new Node(oneColumn, oneValue, header, unit);
+                    this.nodes.Add(lastNode);
 
                 }
             }

@@ -416,7 +416,7 @@ namespace WaveAnalytics
                             }
                             else if (channelNo != -1 && dateTime.Length > 0)
                             {
-                                String primaryKey = configSubstation + configDevice + dateTime + attributeName;
+                                String primaryKey = configSubstation + configDevice + dateTime + channelNo.ToString() + attributeName;
 
                                 eventSettings.Add(new Events(dateTime, channelNo, attributeName, val, primaryKey));
                             }

@@ -141,12 +141,12 @@ namespace WaveAnalytics
                                         {
                                             intervalCount++;
 
-                                            if (diference == 900)
+                                            if (diference == myInterval * 60)
                                             {
                                                 startTime = false;
                                             }
 
-                                            if (diference > 900)
+                                            if (diference > myInterval * 60)
                                             {
                                                 firstDT = lineSplit[1] + " " + lineSplit[2];
                                             }
@@ -322,7 +322,7 @@ namespace WaveAnalytics
                     substationName = lineSplit[1];
                     connectionStatus = lineSplit[4];
                 }
-                else if (i != 0)
+                if (i != 0)
                 {
                     if (lineSplit[2] == deviceName)
                     {
@@ -364,8 +364,12 @@ namespace WaveAnalytics
 
                         deviceHealth.Add(newLine);
 
-                        if (i != (lines.Length - 1))
+                        if (deviceName != lineSplit[2])
                         {
+                            if (i == (lines.Length - 1))
+                            {
+                                i--;    // the last line is another device's: read it once more as that device's line
+                            }
                             deviceName = lineSplit[2];
                             lastPollTime = lineSplit[3];
                             substationName = lineSplit[1];

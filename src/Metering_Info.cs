@@ -963,7 +963,7 @@ namespace WaveAnalytics
                         if (!instructionlineFile[first + 6].Contains("--")) { inPH_Secondary = instructionlineFile[first + 6]; }
                     }
 
-                    if (x == vaLine && instructionlineFile.Count >= 4)
+                    if (x == vaLine && instructionlineFile.Count >= (first + 7))
                     {
 
                         if (!instructionlineFile[first + 1].Contains("--"))
@@ -1052,7 +1052,7 @@ namespace WaveAnalytics
                         }
                     }
 
-                    if (x == vaLine + 1 && instructionlineFile.Count >= 4)
+                    if (x == vaLine + 1 && instructionlineFile.Count >= (first + 7))
                     {
                         if (!instructionlineFile[first + 1].Contains("--")) { vaPH_Secondary = instructionlineFile[first + 1]; }
                         if (!instructionlineFile[first + 2].Contains("--")) { vbPH_Secondary = instructionlineFile[first + 2]; }

@@ -118,7 +118,7 @@ namespace WaveAnalytics
                 else
                     this.secondaryChannelStatus[versionNumber] = "N/A";
             }
-            catch (IOException e)
+            catch (Exception e)
             {
                 string error = "Exception detected during Command 1 version " + versionNumber + " parsing: " + e.Message;
                 errorLog.Add(error);
@@ -178,7 +178,7 @@ namespace WaveAnalytics
 
                 }
             }
-            catch (IOException e)
+            catch (Exception e)
             {
                 string error = "Exception detected during Command 2 version " + versionNumber + " parsing: " + e.Message;
                 errorLog.Add(error);
@@ -223,7 +223,7 @@ namespace WaveAnalytics
                     this.c_powerFactor[source3vI] = int16 * 0.001f;
                 }
             }
-            catch (IOException e)
+            catch (Exception e)
             {
                 string error = "Exception detected during Command 3 version " + versionNumber + " parsing: " + e.Message;
                 errorLog.Add(error);
@@ -346,7 +346,7 @@ namespace WaveAnalytics
                     registers[25], registers[24] }, 0);
                 }
             }
-            catch (IOException e)
+            catch (Exception e)
             {
                 string error = "Exception detected during Command 5 version " + versionNumber + " parsing: " + e.Message;
                 errorLog.Add(error);
@@ -378,7 +378,7 @@ namespace WaveAnalytics
                     }
                 }
             }
-            catch (IOException e)
+            catch (Exception e)
             {
                 string error = "Exception detected during Command 6 version " + versionNumber + " parsing: " + e.Message;
                 errorLog.Add(error);
@@ -439,7 +439,7 @@ namespace WaveAnalytics
                     }
                 }
             }
-            catch (IOException e)
+            catch (Exception e)
             {
                 string error = "Exception detected during Command 7 version " + versionNumber + " parsing: " + e.Message;
                 errorLog.Add(error);
@@ -458,7 +458,7 @@ namespace WaveAnalytics
                     this.bootConfiguration[versionNumber] = BitConverter.ToUInt16(new byte[] { registers[7], registers[6] }, 0);
                 }
             }
-            catch (IOException e)
+            catch (Exception e)
             {
                 string error = "Exception detected during Command 9 version " + versionNumber + " parsing: " + e.Message;
                 errorLog.Add(error);

@@ -1148,6 +1148,10 @@ namespace WaveAnalytics
                                     {
                                         portSettings.Add(new PortSettings("PortStatus", result, "Testing", "String", newKey));
                                     }
+                                    else if (oidValue == "4")
+                                    {
+                                        portSettings.Add(new PortSettings("PortStatus", result, "Unknown", "String", newKey));
+                                    }
                                     else if (oidValue == "5")
                                     {
                                         portSettings.Add(new PortSettings("PortStatus", result, "Dormant", "String", newKey));
@@ -1155,6 +1159,10 @@ namespace WaveAnalytics
                                     else if (oidValue == "6")
                                     {
                                         portSettings.Add(new PortSettings("PortStatus", result, "NotPresent", "String", newKey));
+                                    }
+                                    else if (oidValue == "7")
+                                    {
+                                        portSettings.Add(new PortSettings("PortStatus", result, "LowerLayerDown", "String", newKey));
                                     }
                                 }
                             }

@@ -556,7 +556,7 @@ namespace WaveAnalytics
         public Dictionary<string, string> GetABBEventSettings()
         {
             // This is a quick way to get all the quantites we need for Wave Trends
-            string abbEventQuery = "select aaa.SUBSTATION_NAME, aaa.DEVICE_NAME, aaa.DATETIME, aaa.SETTING_NAME ,aa.SETTING_VALUE from (select SUBSTATION_NAME, DEVICE_NAME, DATETIME, SETTING_NAME, MAX(MyDateTime) as 'TheDateTime' from (select SUBSTATION_NAME, DEVICE_NAME, DATETIME, SETTING_NAME, CAST([CPU_DATE] as DATETIME) + CAST(cast([CPU_TIME] as time(7)) as DATETIME) as 'MyDateTime' from wavebase.dbo.DD_ABB_Event_Settings) aaaa group by SUBSTATION_NAME, DEVICE_NAME, DATETIME, SETTING_NAME) aaa left join (select SUBSTATION_NAME, DEVICE_NAME, DATETIME, SETTING_NAME, SETTING_VALUE, CAST([CPU_DATE] as DATETIME) + CAST(cast([CPU_TIME] as time(7)) as DATETIME) as 'TheDateTime' from wavebase.dbo.DD_ABB_Event_Settings) aa on aaa.SUBSTATION_NAME = aa.SUBSTATION_NAME and aaa.DEVICE_NAME = aa.DEVICE_NAME and aaa.DATETIME = aa.DATETIME and aaa.SETTING_NAME = aa.SETTING_NAME and aaa.TheDateTime = aa.TheDateTime";
+            string abbEventQuery = "select aaa.SUBSTATION_NAME, aaa.DEVICE_NAME, aaa.DATETIME, aaa.CHANNEL_NUMBER, aaa.SETTING_NAME ,aa.SETTING_VALUE from (select SUBSTATION_NAME, DEVICE_NAME, DATETIME, CHANNEL_NUMBER, SETTING_NAME, MAX(MyDateTime) as 'TheDateTime' from (select SUBSTATION_NAME, DEVICE_NAME, DATETIME, CHANNEL_NUMBER, SETTING_NAME, CAST([CPU_DATE] as DATETIME) + CAST(cast([CPU_TIME] as time(7)) as DATETIME) as 'MyDateTime' from wavebase.dbo.DD_ABB_Event_Settings) aaaa group by SUBSTATION_NAME, DEVICE_NAME, DATETIME, CHANNEL_NUMBER, SETTING_NAME) aaa left join (select SUBSTATION_NAME, DEVICE_NAME, DATETIME, CHANNEL_NUMBER, SETTING_NAME, SETTING_VALUE, CAST([CPU_DATE] as DATETIME) + CAST(cast([CPU_TIME] as time(7)) as DATETIME) as 'TheDateTime' from wavebase.dbo.DD_ABB_Event_Settings) aa on aaa.SUBSTATION_NAME = aa.SUBSTATION_NAME and aaa.DEVICE_NAME = aa.DEVICE_NAME and aaa.DATETIME = aa.DATETIME and aaa.CHANNEL_NUMBER = aa.CHANNEL_NUMBER and aaa.SETTING_NAME = aa.SETTING_NAME and aaa.TheDateTime = aa.TheDateTime";
 
 
             Dictionary<string, string> result = new Dictionary<string, string>();
@@ -569,7 +569,7 @@ namespace WaveAnalytics
                 {
                     while (reader.Read()) // While there is another record present
                     {
-                        string key = reader["SUBSTATION_NAME"].ToString() + reader["DEVICE_NAME"].ToString() + reader["DATETIME"].ToString() + reader["SETTING_NAME"].ToString();
+                        string key = reader["SUBSTATION_NAME"].ToString() + reader["DEVICE_NAME"].ToString() + reader["DATETIME"].ToString() + reader["CHANNEL_NUMBER"].ToString() + reader["SETTING_NAME"].ToString();
                         string val = reader["SETTING_VALUE"].ToString();
                         result.Add(key, val);
                     }

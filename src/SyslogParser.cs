@@ -87,12 +87,12 @@ namespace WaveAnalytics
             foreach (string line in File.ReadAllLines(filename))
             {
                 // If line starts with the '<' char then it is a new message
-                if (line[0].Equals('<'))
+                if (line.Length > 0 && line[0].Equals('<'))
                 {
                     tempList.Add(line);
                 }
                 // add to previous line to complete message.
-                else
+                else if (line.Length > 0)
                 {
                     tempList[tempList.Count - 1] = tempList[tempList.Count - 1] + line;
                 }
@@ -368,7 +368,7 @@ namespace WaveAnalytics
         private int GetMonthIndex(string month)
         {
             int monthIndex = 0;
-            month = month.ToUpper();
+            month = (month.Length > 3 ? month.Substring(0, 3) : month).ToUpper();
 
             switch (month)
             {

@@ -105,7 +105,7 @@ namespace WaveAnalytics
                     string day = date.Substring(0, 2);
                     string month = date.Substring(2, 2);
                     string year = date.Substring(4, 2);
-                    newDate = year + "/" + month + "/" + day; 
+                    newDate = month + "/" + day + "/" + year; 
                 }
             }
             return newDate;

@@ -125,6 +125,10 @@ namespace WaveAnalytics
                 {
                     tempPortStatus = "Testing";
                 }
+                else if (portStatus.Equals("4"))
+                {
+                    tempPortStatus = "Unknown";
+                }
                 else if (portStatus.Equals("5"))
                 {
                     tempPortStatus = "Dormant";
@@ -132,6 +136,10 @@ namespace WaveAnalytics
                 else if (portStatus.Equals("6"))
                 {
                     tempPortStatus = "NotPresent";
+                }
+                else if (portStatus.Equals("7"))
+                {
+                    tempPortStatus = "LowerLayerDown";
                 }
                 this.portStatus = tempPortStatus;
             }

@@ -65,8 +65,15 @@ namespace WaveAnalytics.Tests
                     "insert into DD_ABB_Fault_Summary_Report values ('STATION5','REF615-1','2024-01-10 08:00:00','01/10/24','10:00:00')",
                     "insert into DD_ABB_Fault_Summary_Report values ('STATION5','REF615-1','2024-01-14 09:59:59','01/14/24','13:45:00')",
                     "insert into DD_ABB_Fault_Location_Report values ('STATION5','REF615-1','2024-01-10 08:00:01','01/10/24','10:00:00')",
-                    "insert into DD_ABB_Fault_Location_Report values ('STATION5','REF615-1','2024-01-14 10:00:01','01/14/24','13:45:00')");
+                    "insert into DD_ABB_Fault_Location_Report values ('STATION5','REF615-1','2024-01-14 10:00:01','01/14/24','13:45:00')",
+                    "insert into DD_SEL_Temps_Report values ('STATION2','FDR2(SEL-411L)','PMV01','-5.000','01/14/24','13:45:00')",
+                    "insert into DD_ABB_Event_Settings values ('STATION8','RED670-1','2024-01-15 13:00:00.100','3','value','1','01/14/24','13:45:00')",
+                    "insert into DD_ABB_Event_Settings values ('STATION8','RED670-1','2024-01-15 13:00:00.100','4','value','0','01/14/24','13:45:00')");
                 WriteSettings(w, database, "secret1");
+                w.Write(w.Logs, "240115,134500,-5h,STATION2,FDR2(SEL-411L),PeriodicSELLog.txt", "=>DAT\n01/15/24\n=>TIM\n13:45:20\n=>MET PMV\nPMV01 =  -5.000   PMV17 =  0.000\n=>\n");
+                w.Write(w.Events, "240115,134500,-5h,STATION8,RED670-1,ACME.HDR", "<?xml version=\"1.0\"?>\n<header><settings><events>" +
+                    "<event channelno=\"3\" datetime=\"2024-01-15 13:00:00.100\" value=\"1\" /><event channelno=\"4\" datetime=\"2024-01-15 13:00:00.100\" value=\"0\" />" +
+                    "</events></settings></header>\n");
                 w.Write(w.Logs, "240115,134500,-5h,STATION5,REF615-1,61850_Nodes.csv",
                     "LED 1 Status,1,On\nLED 1 Description,1,Trip\nLED 1 Last Change,1,2024-01-15 13:00:00\n" +
                     "LED 2 Status,1,Off\nLED 2 Description,1,Alarm\nLED 2 Last Change,1,2024-01-15 13:00:00\n" +
@@ -83,6 +90,8 @@ namespace WaveAnalytics.Tests
                     "01/15/24,13:45:00,STATION7,RSG2100-1,2,PortStatus,Down,String" }, w.Output("DATA-DIODE-SNMP-PORT-SETTINGS.CSV"));
                 Assert.False(w.Exists("DATA-DIODE-ABB-FAULT-SUMMARY-FILE.CSV"));
                 Assert.False(w.Exists("DATA-DIODE-ABB-LAST-FAULT-LOCATION-FILE.CSV"));
+                Assert.False(w.Exists("DATA-DIODE-TEMP-READINGS.CSV"));
+                Assert.False(w.Exists("DATA-DIODE-ABB-EVENT-SETTINGS.CSV"));
                 string cipher = StoredPassword(w);
                 Assert.Equal(File.ReadAllText(Path.Combine(w.Root, "WA_PW.txt")), cipher);
                 Assert.Equal("secret1", Security.DecryptStringAES(cipher, Passphrase));

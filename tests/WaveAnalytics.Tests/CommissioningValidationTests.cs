@@ -24,8 +24,8 @@ namespace WaveAnalytics.Tests
                 w.Write(osc, "230101,120000000,-5t,STATIONA,RELAY3,ACME.CFG", "STATIONA,RELAY3,1999\n1,1A,0D\n");
                 w.Write(osc, "230101,120000000,-5t,STATIONA,SysLogServer,ACME.LOG", "<14>Jan 1 12:00:00 10.0.0.32 link up,RS910-1\n");
                 w.Write(osc, "230101,120000000,-5t,STATIONA,RSG2100-1,SNMP_Manager.LOG",
-                    "1.3.6.1.4.1.15004.4.3.1.1.0, 10.0.0.31\n1.3.6.1.2.1.2.2.1.1.1, 1\n1.3.6.1.2.1.2.2.1.1.2, 2\n1.3.6.1.2.1.2.2.1.2.1, Port 1\n" +
-                    "1.3.6.1.2.1.2.2.1.3.1, 6\n1.3.6.1.2.1.2.2.1.7.1, 1\n1.3.6.1.2.1.2.2.1.8.1, 1\n1.3.6.1.2.1.2.2.1.8.2, 2\n" +
+                    "1.3.6.1.4.1.15004.4.3.1.1.0, 10.0.0.31\n1.3.6.1.2.1.2.2.1.1.1, 1\n1.3.6.1.2.1.2.2.1.1.2, 2\n1.3.6.1.2.1.2.2.1.1.3, 3\n1.3.6.1.2.1.2.2.1.2.1, Port 1\n" +
+                    "1.3.6.1.2.1.2.2.1.3.1, 6\n1.3.6.1.2.1.2.2.1.7.1, 1\n1.3.6.1.2.1.2.2.1.8.1, 1\n1.3.6.1.2.1.2.2.1.8.2, 2\n1.3.6.1.2.1.2.2.1.8.3, 7\n" +
                     "1.3.111.3.37.238.9999.1.5.1.3.1, 1\n1.3.111.3.37.238.9999.1.5.1.4.1, 9\n1.3.111.3.37.238.9999.1.5.1.12.1, 1\n1.3.111.3.37.238.9999.1.7.1.4.1, 2\n");
                 w.Write(osc, "230101,120000000,-5t,STATIONA,SEL-2488-1,SNMP_Manager.LOG", "1.3.6.1.4.1.31823.1.2488.2.1.1.1.0, GPSCLOCK1\n");
                 File.WriteAllText(Path.Combine(w.Out, "STATIONA,RSG2100,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG"), "old rows\n");
@@ -46,7 +46,8 @@ namespace WaveAnalytics.Tests
                 Assert.Equal(new[] {
                     "->Config_Station_Name, Config_Device_Name, Port_Number, Port_ID, Port_MediaType, Port_State, Port_Status, Port PTP State, Port PTP Status, Port PTP Protocol Engine Status",
                     "STATIONA,RSG2100-1,1,Port 1,Ethernet,Enabled,Up,Enabled,Functional,Slave",
-                    "STATIONA,RSG2100-1,2,,,,Down,,," }, w.Output("STATIONA,RSG2100,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG"));
+                    "STATIONA,RSG2100-1,2,,,,Down,,,",
+                    "STATIONA,RSG2100-1,3,,,,LowerLayerDown,,," }, w.Output("STATIONA,RSG2100,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG"));
                 Assert.True(w.Exists("STATIONA,RS910,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-PORT-STATISTICS.DIG"));
             }
         }
@@ -58,7 +59,7 @@ namespace WaveAnalytics.Tests
             {
                 string config = w.Logs, osc = w.Events;
                 w.Write(config, "Wavewin_Config.txt", "Entry#,Port#(1)\n1,1,0,1,RELAY5,5,STATIONB,1,TCP~pw5~IP=10.0.0.15:20000\n2,1,0,1,*RELAY6,5,STATIONB,1,TCP~pw6~IP=10.0.0.16:20000\n");
-                w.Write(config, "CFC_MMS.ini", ";1,10.0.0.17,102,x,STATIONB,RELAY7\n");
+                w.Write(config, "CFC_MMS.ini", "; CFC devices\n;1,10.0.0.17,102,x,STATIONB,RELAY7\n");
                 w.Write(config, "CFC_MMS_Headers.ini", "1,10.0.0.99,102,x,STATIONB,HEADERRELAY\n");
                 w.Write(config, "Syslog_IPaddresses.ini", "10.0.0.35,RS910-B\n");
                 w.Write(osc, "230101,120000000,-5t,STATIONB,RELAY5,A.CEV", "RID=FEEDER 5\nSID=SUB B\n");
@@ -69,9 +70,10 @@ namespace WaveAnalytics.Tests
                 new CommissioningValidation(config, osc, w.Out, w.Activity).RunValidation();
 
                 string[] relays = w.Output("STATIONB,DATA-DIODE-COMMISSIONING-RELAY-VALIDATION-REPORT.DIG");
-                Assert.Equal(3, relays.Length);
+                Assert.Equal(4, relays.Length);
                 Assert.StartsWith("STATIONB,SUB B,RELAY5,FEEDER 5,Wavewin,10.0.0.15,20000,pw5,Enabled,2,", relays[1]);
                 Assert.Equal("STATIONB,,*RELAY6,,Wavewin,10.0.0.16,20000,pw6,Disabled,0,", relays[2]);
+                Assert.Equal("STATIONB,,RELAY7,,CFC,10.0.0.17,102,,Disabled,0,", relays[3]);
                 Assert.False(w.Exists("STATIONB,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-VALIDATION-REPORT.DIG"));
             }
         }

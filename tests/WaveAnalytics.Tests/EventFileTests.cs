@@ -79,6 +79,19 @@ namespace WaveAnalytics.Tests
                 Assert.Single(w.Output("DATA-DIODE-SER-FILE.CSV"));
                 Assert.EndsWith(",IN103,01/15/2024 14:00:00.000,01/15/2024 14:00:02.000,3," + FileName + ",1", w.Output("DATA-DIODE-SER-SUMMARY-FILE.CSV")[1]);
             }
+
+            // a 5 minute interval starts again after 5 minutes, not after 15
+            using (Workspace w = new Workspace())
+            {
+                w.Write(w.Events, DIG, DIGFile("13:00:00.000", "IN101_ON", "13:00:01.000", "IN101_OFF", "13:06:00.000", "IN101_ON",
+                    "13:06:01.000", "IN101_OFF", "13:06:02.000", "IN101_ON"));
+
+                w.RunAnalytics("5", "3");
+
+                string[] summary = w.Output("DATA-DIODE-SER-SUMMARY-FILE.CSV");
+                Assert.Equal(3, summary.Length);
+                Assert.EndsWith(",IN101,01/15/2024 13:06:00.000,01/15/2024 13:06:02.000,3," + FileName + ",2", summary[2]);
+            }
         }
 
         [Fact]

@@ -14,7 +14,8 @@ namespace WaveAnalytics.Tests
                 w.Write(w.Logs, "240115,130000,-5t,STATION1,HealthLog,ACME.csv", "h,Station,Device,Time,Status\n" +
                     "1,STATION1,RELAY1,1/15/24 12:59:50 PM,Connection Opened\n2,STATION1,RELAY1,1/15/24 1:00:20 PM,Connection Closed\n" +
                     "3,STATION1,RELAY2,1/15/24 1:01:00 AM,Connection Opened\n4,STATION1,RELAY2,1/15/24 1:01:10 AM,Connection Failed\n" +
-                    "5,STATION1,RELAY3,1/14/24 11:59:50 PM,Connection Opened\n6,STATION1,RELAY3,1/15/24 12:00:20 AM,Connection Closed\n");
+                    "5,STATION1,RELAY3,1/14/24 11:59:50 PM,Connection Opened\n6,STATION1,RELAY3,1/15/24 12:00:20 AM,Connection Closed\n" +
+                    "7,STATION1,RELAY4,1/15/24 2:00:00 PM,Connection Failed\n");
 
                 w.RunAnalytics();
 
@@ -22,7 +23,18 @@ namespace WaveAnalytics.Tests
                     "STATION_NAME,DEVICE_NAME,CONNECTION_DATE,CONNECTION_TIME,CONNECTION_DURATION_(SECONDS),CONNECTION_STATUS,CONNECTION_PASS_FAIL",
                     "STATION1,RELAY1,01/15/24,13:00:20,30,Connection Completed Successfully,1",
                     "STATION1,RELAY2,01/15/24,1:01:10,10,Connection Failed,0",
-                    "STATION1,RELAY3,01/15/24,00:00:20,30,Connection Completed Successfully,1" }, w.Output("DATA-DIODE-HEALTH-FILE.CSV"));
+                    "STATION1,RELAY3,01/15/24,00:00:20,30,Connection Completed Successfully,1",
+                    "STATION1,RELAY4,01/15/24,14:00:00,0,Connection Failed,0" }, w.Output("DATA-DIODE-HEALTH-FILE.CSV"));
+            }
+
+            // a log of one line
+            using (Workspace w = new Workspace())
+            {
+                w.Write(w.Logs, "240115,130000,-5t,STATION1,HealthLog,ACME.csv", "h,Station,Device,Time,Status\n1,STATION1,RELAY1,1/15/24 1:00:00 PM,Connection Failed\n");
+
+                w.RunAnalytics();
+
+                Assert.Equal("STATION1,RELAY1,01/15/24,13:00:00,0,Connection Failed,0", w.Output("DATA-DIODE-HEALTH-FILE.CSV")[1]);
             }
         }
 
@@ -52,15 +64,15 @@ namespace WaveAnalytics.Tests
             using (Workspace w = new Workspace())
             {
                 w.Write(w.Logs, "150124,134500,-5h,STATION1,SysLogServer,ACME.log",
-                    "<34>Oct 11 22:14:15 mymachine su: 'su root' failed,SWITCH1\n<165>Oct 12 08:00:01 host2 link down on port 3\n continued text,SWITCH2\n");
+                    "<34>Oct 11 22:14:15 mymachine su: 'su root' failed,SWITCH1\n\n<165>October 12 08:00:01 host2 link down on port 3\n continued text,SWITCH2\n");
 
                 w.RunAnalytics();
 
                 int year = DateTime.Now.Year;
                 Assert.Equal(new[] {
                     "CPU_DATE,CPU_TIME,SUBSTATION_NAME,DEVICE_NAME,ALARM_DATETIME,ALARM_SEVERITY,ALARM_FACILITY,ALARM_MESSAGE",
-                    "24/01/15,13:45:00,STATION1,SWITCH1,10/11/" + year + " 22:14:15,Critical,security/authorization messages,su: 'su root' failed",
-                    "24/01/15,13:45:00,STATION1,SWITCH2,10/12/" + year + " 08:00:01,Notice,local4,link down on port 3 continued text" },
+                    "01/15/24,13:45:00,STATION1,SWITCH1,10/11/" + year + " 22:14:15,Critical,security/authorization messages,su: 'su root' failed",
+                    "01/15/24,13:45:00,STATION1,SWITCH2,10/12/" + year + " 08:00:01,Notice,local4,link down on port 3 continued text" },
                     w.Output("DATA-DIODE-SYSLOG-ALARM-REPORT.CSV"));
             }
         }

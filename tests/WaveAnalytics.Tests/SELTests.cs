@@ -19,6 +19,7 @@ namespace WaveAnalytics.Tests
                 w.CopyData(w.Logs, "SEL487B-PeriodicSELLog.txt", SEL487B);
                 w.Write(w.Logs, "240115,134500,-5h,STATION2,FDR3(SEL-411L),CommissioningLog.txt", "=>DAT\n01/15/24\n=>TIM\n13:45:20\n" +
                     "=>STA A\nFailures\nNo Failures\n\nWarnings\nNo Warnings\n\nRelay Disabled\n=>\n");
+                w.Write(w.Logs, "240115,134500,-5h,STATION1,PAC1(SEL-2411),CommissioningLog.txt", "=>SHO\nGlobal\n\nTID := STATION P\nDID := PAC 1\nUTC_OFF :=    -5.00     DATE_F := MDY\n=>\n");
 
                 w.RunAnalytics();
 
@@ -28,6 +29,10 @@ namespace WaveAnalytics.Tests
                 Assert.DoesNotContain(w.Output("DATA-DIODE-SEL-CCTN-COMMISH-SETTINGS.CSV"), l => l.Contains("IP_ADDRESS"));
                 Assert.Contains(basics + "STATION A,FEEDER 1,2,Port_Link,Down,String", w.Output("DATA-DIODE-SEL-PHYSICAL-PORTS-FILE.CSV"));
                 Assert.Contains(basics + "CTR,120,,Relay Configuratio", w.Output("DATA-DIODE-SEL-SETTINGS-FILE.CSV"));
+                Assert.Contains(basics + "TR,M2PT + Z2GT + 51GT,,Relay Configuratio", w.Output("DATA-DIODE-SEL-SETTINGS-FILE.CSV"));
+                Assert.Contains(basics + "Z1ANG,83.97,,Relay Configuratio", w.Output("DATA-DIODE-SEL-SETTINGS-FILE.CSV"));
+                Assert.Contains(w.Output("DATA-DIODE-SEL-SETTINGS-FILE.CSV"), l => l.EndsWith("PAC1(SEL-2411),UTC_OFF,-5.00,,Global"));
+                Assert.Contains(w.Output("DATA-DIODE-SEL-COMMISH-SETTINGS.CSV"), l => l.EndsWith("PAC1(SEL-2411),STATION P,PAC 1,UTC_TIME_SETTING,-5.00,String"));
                 Assert.Contains(basics + "51G1T,1,INTEGER,1", w.Output("DATA-DIODE-SEL-TARGETS-FILE.CSV"));
                 Assert.Contains(basics + "IA,10.2,01/11/24 02:00:00.000,250.5,01/10/24 08:00:00.000", w.Output("DATA-DIODE-FEEDER-PHASE-MAX-MIN.CSV"));
                 Assert.Equal(new[] { basics + "STATION A,FEEDER 1,DRIVER_SOFTWARE_VERSION,Z103,String" }, w.Output("DATA-DIODE-SEL-COMMISH-SETTINGS.CSV").Where(l => l.Contains("DRIVER_SOFTWARE_VERSION") && l.Contains("FDR1")));
@@ -47,7 +52,7 @@ namespace WaveAnalytics.Tests
                 Assert.Contains(basics487 + "Z1,0.02,1.50", w.Output("DATA-DIODE-SEL-BUS-DIFFERENTIAL-METDIF-FILE.CSV"));
 
                 Assert.Equal(3, w.Output("DATA-DIODE-SEL-METERING-FILE.CSV").Length);
-                Assert.Equal(5, w.Output("DATA-DIODE-FILE-COUNTS.CSV").Length);
+                Assert.Equal(6, w.Output("DATA-DIODE-FILE-COUNTS.CSV").Length);
             }
         }
 
@@ -96,6 +101,19 @@ namespace WaveAnalytics.Tests
                 Assert.Equal(new[] { "5.11", "5.22", "5.33", "15.66" }, new[] { "mvarA", "mvarB", "mvarC", "mvar3P" }.Select(c => w.Cell(file, 1, c)));
                 Assert.Equal(new[] { "1.30", "0.03", "T", "66.000", "60.02", "60.01" }, new[] { "IRTC", "IOPCF2", "SECONDARY_WINDING", "vaMag_Secondary", "FREQ_Secondary", "FREQ" }.Select(c => w.Cell(file, 1, c)));
                 Assert.Equal("01/15/24,13:45:00,01/15/24,13:45:30,STATION1,XFMR1(SEL-487E),115000.00,30.00,115100.00,-90.00,115200.00,150.00,0.075,Satisfied,0.075,Satisfied,0.15,Satisfied,,,,,,,0,N/A,0,N/A,0,N/A", w.Output("DATA-DIODE-SEL-TRANSFORMER-PHASE-TO-PHASE.CSV")[1]);
+            }
+
+            // a secondary report whose voltage lines hold the three phases only
+            using (Workspace w = new Workspace())
+            {
+                w.Write(w.Logs, "240115,134500,-5h,STATION1,XFMR2(SEL-487E),PeriodicSELLog.txt", "=>DAT\n01/15/24\n=>TIM\n13:45:30\n" +
+                    "=>MET SEC\nSecondary Winding: T\n\nPhase Voltages\n            VA        VB        VC\n" +
+                    "MAG (kV)    0.066     0.067     0.068\nANG (DEG)   0.00   -120.00    120.00\n\nFREQ (Hz)  60.03\n=>\n");
+
+                w.RunAnalytics();
+
+                string file = "DATA-DIODE-SEL-TRANSFORMER-METERING-FILE.CSV";
+                Assert.Equal(new[] { "T", "", "60.03" }, new[] { "SECONDARY_WINDING", "vaMag_Secondary", "FREQ_Secondary" }.Select(c => w.Cell(file, 1, c)));
             }
         }
 

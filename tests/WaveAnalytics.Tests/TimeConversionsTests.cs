@@ -18,7 +18,7 @@ namespace WaveAnalytics.Tests
         public void COMNAMEDateReadsYearFirstOrDayFirst()
         {
             Assert.Equal("01/15/24", TimeConversions.ConvertCOMNAMEDate("240115", 1));
-            Assert.Equal("24/01/15", TimeConversions.ConvertCOMNAMEDate("150124", 2));
+            Assert.Equal("01/15/24", TimeConversions.ConvertCOMNAMEDate("150124", 2));
             Assert.Equal("", TimeConversions.ConvertCOMNAMEDate("24011", 1));
         }
 
