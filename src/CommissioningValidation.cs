@@ -466,7 +466,7 @@ namespace WaveAnalytics
 
             while ((line = file.ReadLine()) != null)
             {
-                if(line.Length > 0 && (line[0] != ';' || line.Count(c => c == ',') >= 5))     // ';' before a device's fields disables it
+                if(line.Length > 0 && (line[0] != ';' || (line.Count(c => c == ',') >= 5 && int.TryParse(line.Split(',')[0].Substring(1), out _))))     // ';' before a device's entry disables it
                 {
                     string[] lineFields = line.Split(',');
                     ValidationInfo newDevice = new ValidationInfo();

@@ -59,7 +59,7 @@ namespace WaveAnalytics.Tests
             {
                 string config = w.Logs, osc = w.Events;
                 w.Write(config, "Wavewin_Config.txt", "Entry#,Port#(1)\n1,1,0,1,RELAY5,5,STATIONB,1,TCP~pw5~IP=10.0.0.15:20000\n2,1,0,1,*RELAY6,5,STATIONB,1,TCP~pw6~IP=10.0.0.16:20000\n");
-                w.Write(config, "CFC_MMS.ini", "; CFC devices\n;1,10.0.0.17,102,x,STATIONB,RELAY7\n");
+                w.Write(config, "CFC_MMS.ini", "; CFC devices\n;Num,IP,Port,x,Station,Device\n;1,10.0.0.17,102,x,STATIONB,RELAY7\n");
                 w.Write(config, "CFC_MMS_Headers.ini", "1,10.0.0.99,102,x,STATIONB,HEADERRELAY\n");
                 w.Write(config, "Syslog_IPaddresses.ini", "10.0.0.35,RS910-B\n");
                 w.Write(osc, "230101,120000000,-5t,STATIONB,RELAY5,A.CEV", "RID=FEEDER 5\nSID=SUB B\n");
@@ -75,6 +75,7 @@ namespace WaveAnalytics.Tests
                 Assert.Equal("STATIONB,,*RELAY6,,Wavewin,10.0.0.16,20000,pw6,Disabled,0,", relays[2]);
                 Assert.Equal("STATIONB,,RELAY7,,CFC,10.0.0.17,102,,Disabled,0,", relays[3]);
                 Assert.False(w.Exists("STATIONB,DATA-DIODE-COMMISSIONING-ETHERNET-SWITCH-VALIDATION-REPORT.DIG"));
+                Assert.False(w.Exists("Station,DATA-DIODE-COMMISSIONING-RELAY-VALIDATION-REPORT.DIG"));
             }
         }
     }
